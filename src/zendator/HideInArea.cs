@@ -1,0 +1,37 @@
+using UnityEngine;
+using MoreMountains.CorgiEngine;
+
+namespace zendator
+{
+    public class HideInArea : MonoBehaviour
+    {
+
+        HideAnimation h;
+
+        void OnTriggerEnter2D(Collider2D collider)
+        {
+            HideAnimation hide = collider.GetComponent<HideAnimation>();
+            if (hide == null) { return; }
+            h = hide;
+
+            // The hide waits 0.1 s. Only one pending object is kept, so a second entry inside that
+            // window replaces the first.
+            Invoke("DoHide", 0.1f);
+        }
+
+
+        void DoHide()
+        {
+            h.Hide();
+        }
+        void OnTriggerExit2D(Collider2D collider)
+        {
+            HideAnimation hide = collider.GetComponent<HideAnimation>();
+            if (hide == null) { return; }
+            // Shows right away on exit. If the exit comes within 0.1 s of entering, the pending
+            // DoHide still hides the object afterward.
+            hide.Show();
+        }
+    }
+
+}

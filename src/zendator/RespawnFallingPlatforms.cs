@@ -1,0 +1,43 @@
+using UnityEngine;
+using MoreMountains.Tools;
+using MoreMountains.CorgiEngine;
+using UniRx;
+
+namespace zendator
+{
+	/// <summary>
+	/// Records a falling platform's start position and fall delay in Start. The respawn handler
+	/// only checks for a missing platform.
+	/// </summary>
+	public class RespawnFallingPlatforms : MonoBehaviour, Respawnable
+	{
+		private Vector3 _startPos;
+		private FallingPlatform _platform;
+		private float timeRemaingin;
+
+		void Start()
+		{
+			_startPos =transform.position;
+			_platform = GetComponent<FallingPlatform>();
+			timeRemaingin = _platform.TimeBeforeFall;
+		}
+
+		public virtual void OnPlayerRespawn(CheckPoint checkpoint, Character player)
+		{
+			if (_platform == null)
+			{
+				return;
+			}
+		}
+
+		/// <summary>
+		/// Moves the platform back, restores its fall delay and reactivates it.
+		/// </summary>
+		void CheckAndEnforce()
+		{
+			transform.position = _startPos;
+			_platform.TimeBeforeFall = timeRemaingin;
+			gameObject.SetActive(true);
+		}
+	}
+}

@@ -7,7 +7,7 @@ namespace dalritec {
 	/// Marker item type with no behaviour of its own.
 	/// </summary>
 	public class Cosmetic : MetaComponent {
-
+		public override void Use () {}
 	}
 
 }

@@ -32,7 +32,7 @@ namespace dalritec {
 		// ability unlocks
 		public Unlockable unlockables;
 
-		public BehaviorSubject<Tuple<int, int>> money;
+		public BehaviorSubject<UniRx.Tuple<int, int>> money;
 
 		protected override void Awake(){
 			base.Awake ();
@@ -62,10 +62,10 @@ namespace dalritec {
 
 
 
-			Tuple<int, int> pair = new Tuple<int, int> (coins, gems);
+			UniRx.Tuple<int, int> pair = new UniRx.Tuple<int, int> (coins, gems);
 			// Created here so subscribers get the loaded balances at once; MsgMoney also creates
 			// it if Save runs before Awake.
-			money = new BehaviorSubject<Tuple<int,int>> (pair);
+			money = new BehaviorSubject<UniRx.Tuple<int,int>> (pair);
 
 
 			// Load ability unlocks from file
@@ -178,10 +178,10 @@ namespace dalritec {
 
 		// Send a message to subscribers of change
 		private void MsgMoney(){
-			Tuple<int, int> pair = new Tuple<int, int> (coins, gems);
+			UniRx.Tuple<int, int> pair = new UniRx.Tuple<int, int> (coins, gems);
 
 			if (money == null) {
-				money = new BehaviorSubject<Tuple<int,int>> (pair);
+				money = new BehaviorSubject<UniRx.Tuple<int,int>> (pair);
 			} else {
 				money.OnNext(pair);
 			}

@@ -93,7 +93,7 @@ namespace zendator {
 
         // Update is called once per frame
         void Update() {
-
+            tResources.time += Time.deltaTime;
         }
 
         void OnEnable() {

@@ -33,5 +33,17 @@ namespace zendator
                 Invoke("GetPlayerX", 1);
             });
         }
+
+        void GetPlayerX()
+        {
+            xOnSpawn = LevelManager.Instance.Players[0].transform.position.x;
+        }
+
+        void Update()
+        {
+            time += Time.deltaTime;
+            if (LevelManager.Instance.Players.Count > 0)
+                xDist = Mathf.Abs(LevelManager.Instance.Players[0].transform.position.x - xOnSpawn);
+        }
     }
 }

@@ -1,0 +1,9 @@
+namespace dalritec
+{
+  public enum ConsolationPrizeType
+  {
+    coin,
+    gem,
+    item
+  }
+}

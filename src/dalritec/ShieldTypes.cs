@@ -1,0 +1,8 @@
+namespace dalritec
+{
+  public enum ShieldTypes
+  {
+    impact,
+    projectile
+  }
+}

@@ -1,0 +1,7 @@
+namespace zendator {
+    public enum CosmeticId {
+        hat,
+        scarf,
+        shoes
+    }
+}

@@ -1,0 +1,6 @@
+namespace zendator {
+    public enum CutsceneDialougeCharacters {
+        dustin,
+        npc
+    }
+}

@@ -1,0 +1,7 @@
+namespace zendator {
+    public enum SelectedWeapon {
+        push,
+        drone,
+        freeze
+    }
+}

@@ -1,0 +1,6 @@
+namespace zendator {
+    public enum ServerCodes {
+        no_data,
+        connectError
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using MoreMountains.CorgiEngine;
+
+namespace zendator {
+    [Serializable]
+    public class WeaponType {
+        public SelectedWeapon weapon;
+        public Weapon prefab;
+    }
+}

@@ -1,0 +1,12 @@
+namespace zendator.anim {
+    public enum CharacterAnimationTypes {
+        idle1,
+        idle2,
+        jumpStart,
+        jumpHang,
+        jumpEnd,
+        run,
+        push,
+        win
+    }
+}

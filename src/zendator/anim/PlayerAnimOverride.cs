@@ -1,0 +1,8 @@
+namespace zendator.anim {
+    public enum PlayerAnimOverride {
+        deathBack,
+        deathFwd,
+        overlayHappy,
+        overlayLook
+    }
+}

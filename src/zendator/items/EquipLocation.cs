@@ -1,0 +1,7 @@
+namespace zendator.items {
+    public enum EquipLocation {
+        head,
+        neck,
+        shoes
+    }
+}

@@ -1,0 +1,6 @@
+namespace zendator.items {
+    [System.Serializable]
+    public class UnlockableData {
+        public bool purchased;
+    }
+}

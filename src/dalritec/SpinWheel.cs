@@ -20,7 +20,7 @@ namespace dalritec
 
     public List<Image> icons;
     public float spinTime = 3f;
-    public float turnsPerSecond = 2f;
+    public float spinSpeed = 3f;
 
     float timeLeft;
     int prizes;
@@ -59,14 +59,12 @@ namespace dalritec
     {
       if (timeLeft <= 0)
         return;
-      timeLeft -= Time.deltaTime;
-      float segment = 360f / icons.Count;
-      // Slows down towards the stop and ends on the middle of the result's segment.
-      float turns = turnsPerSecond * timeLeft * timeLeft / 2f;
-      transform.eulerAngles = new Vector3(0, 0, -result * segment + 360f * turns);
-      if (timeLeft <= 0)
+      timeLeft = Mathf.Max(0, timeLeft - Time.deltaTime);
+      // Slows down evenly from spinSpeed turns a second to a stop on the result's segment.
+      float turns = spinSpeed * timeLeft * timeLeft / (2 * spinTime);
+      transform.eulerAngles = new Vector3(0, 0, 360f * (turns - (float)result / icons.Count));
+      if (timeLeft == 0)
       {
-        transform.eulerAngles = new Vector3(0, 0, -result * segment);
         Singleton<SpinManager>.Instance.ApplyResult(result);
       }
     }

@@ -9,19 +9,19 @@ using System.Collections.Generic;
 
 namespace Spine {
     public class EventData {
-        public EventData(string name) { Name = name; }
+        internal EventData(string name) { Name = name; }
         public string Name { get; }
     }
 
     public class Event {
-        public Event(EventData data) { Data = data; }
+        internal Event(EventData data) { Data = data; }
         public EventData Data { get; }
     }
 
     public class Animation {
-        public Animation(string name, float duration) { Name = name; Duration = duration; }
+        internal Animation(string name, float duration) { Name = name; Duration = duration; }
         public string Name { get; }
-        public float Duration { get; }
+        internal float Duration { get; }
     }
 
     public class TrackEntry {
@@ -29,7 +29,7 @@ namespace Spine {
         internal float time, startAt;
         internal TrackEntry next;
         public Animation Animation { get; internal set; }
-        public int TrackIndex { get; internal set; }
+        internal int TrackIndex;
         // Track time at which this entry ends on its own; a loop never does.
         public float TrackEnd { get { return loop ? float.MaxValue : Animation.Duration; } }
 

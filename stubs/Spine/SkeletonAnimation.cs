@@ -18,7 +18,7 @@ namespace Spine.Unity {
     }
 
     public class SkeletonAnimation : SkeletonRenderer {
-        public const float DefaultLength = 1f;
+        const float DefaultLength = 1f;
         public float timeScale = 1f;
         AnimationState _state;
 

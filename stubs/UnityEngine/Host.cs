@@ -31,6 +31,9 @@ namespace UnityEngine {
         }
 
         public static void Reset() {
+            Engine.loading = 0;
+            Engine.pending.Clear();
+            foreach (var g in Engine.objects.Where(o => o.transform.parent == null).ToList()) Engine.DestroyNow(g);
             foreach (var g in Engine.objects) {
                 g.destroyed = true;
                 foreach (var c in g.components) c.destroyed = true;
@@ -42,7 +45,6 @@ namespace UnityEngine {
             Engine.pending.Clear();
             Engine.asyncOps.Clear();
             Engine.sceneQueue.Clear();
-            Engine.loading = 0;
             Engine.inStep = false;
             Engine.buildingScene = null;
             Engine.activeScene = "";

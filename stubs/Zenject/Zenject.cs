@@ -6,7 +6,7 @@ using System.Reflection;
 using UnityEngine;
 
 namespace Zenject {
-    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Field | AttributeTargets.Property)]
+    [AttributeUsage(AttributeTargets.Method)]
     public class InjectAttribute : Attribute { }
 
     public abstract class MonoInstaller : MonoBehaviour {

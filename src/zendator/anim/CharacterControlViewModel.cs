@@ -520,6 +520,7 @@ namespace zendator.anim
             cancelOverlay.Subscribe((_) => this.OverlayProperty.Cancel.OnNext(true));
             UniRx.IObservable<OverlayTimeElapsedCommand> overlayTimeElapsed = this.OverlayTimeElapsed;
             overlayTimeElapsed.Subscribe((_) => this.OverlayProperty.AnimationExecuted.OnNext(true));
+            overlayTimeElapsed.Subscribe((_) => this.OverlayProperty.OverlayTime.OnNext(true));
             UniRx.IObservable<GrippedRopeCommand> grippedRope = this.GrippedRope;
             grippedRope.Subscribe((_) => this.ControlProperty.Grip.OnNext(true));
             UniRx.IObservable<JumpPressedCommand> jumpPressed = this.JumpPressed;

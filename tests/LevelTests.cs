@@ -1,0 +1,768 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.IO;
+using MoreMountains.CorgiEngine;
+using MoreMountains.Tools;
+using UniRx;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using zendator;
+using zendator.boss;
+using zendator.doc;
+using zendator.powers;
+using zendator.ui;
+using zendator.upgrade;
+
+public class LevelTests {
+    static string Fresh() {
+        // Host.Reset drops objects without OnDisable, which would leave them listening to engine
+        // events; unloading them first is what a scene change does.
+        foreach(var t in Object.FindObjectsOfType<Transform>())
+            Object.Destroy(t.gameObject);
+        Host.Step();
+        Host.Reset();
+        Host.PersistentDataPath = Directory.CreateTempSubdirectory("level-tests").FullName;
+        return Host.PersistentDataPath;
+    }
+
+    // A level's fixed part: start checkpoint, level manager, event hub and the player.
+    static Character Level() {
+        new GameObject("Start").AddComponent<CheckPoint>();
+        new GameObject("LevelManager").AddComponent<LevelManager>().RespawnDelay = 0.5f;
+        new GameObject("Events").AddComponent<StrangeEventManager>();
+        var go = new GameObject("Player") { tag = "Player" };
+        go.AddComponent<BoxCollider2D>();
+        go.AddComponent<CorgiController>();
+        go.AddComponent<Health>();
+        var player = go.AddComponent<Character>();
+        player.CharacterType = Character.CharacterTypes.Player;
+        return player;
+    }
+
+    static void Die(Character player) {
+        player.GetComponent<Health>().Kill();
+        Host.Run(1f);
+    }
+
+    static HUDManager Hud(GameObject hudView, GameObject loseView) {
+        var hud = new GameObject("HUD").AddComponent<HUDManager>();
+        hud.firstScene = "Hud";
+        hud.menuStates = new Dictionary<string, List<GameObject>> {
+            { "Hud", new List<GameObject> { hudView } },
+            { "Lose", new List<GameObject> { loseView } }
+        };
+        return hud;
+    }
+
+    static LifeManager Lives(int n, List<GameObject> icons) {
+        var lives = new GameObject("Lives").AddComponent<LifeManager>();
+        lives._life = n;
+        lives._UiLife = icons;
+        return lives;
+    }
+
+    static GameObject Coin(int value) {
+        var coin = new GameObject("Coin");
+        coin.AddComponent<MoneyPickup>().pickValue = value;
+        return coin;
+    }
+
+    [Fact]
+    public void J8_PickupsAreUndoneByRespawnAndTheRestGoesToVaultAndNextLevel() {
+        Fresh();
+        Character player;
+        InLevelResourceManager level;
+        GameObject coin1, coin2;
+        RescueFromCage cage;
+        Text shown;
+        using(Host.Loading()) {
+            player = Level();
+            Lives(3, new List<GameObject>());
+            level = new GameObject("Resources").AddComponent<InLevelResourceManager>();
+            coin1 = Coin(5);
+            coin2 = Coin(3);
+            cage = new GameObject("Cage").AddComponent<RescueFromCage>();
+            var resetCoins = new GameObject("Reset coins").AddComponent<ActionOnPlayerSpawn>();
+            resetCoins.spawn = new UnityEvent();
+            resetCoins.spawn.AddListener(() => coin2.SetActive(true));
+            shown = new GameObject("Coins").AddComponent<Text>();
+            new GameObject("Counter").AddComponent<CollectedCoins>().text = shown;
+        }
+        Host.Step();
+        var body = player.GetComponent<Collider2D>();
+        Host.TriggerEnter(coin1, body);
+        Host.TriggerEnter(coin2, body);
+        cage.Rescue();
+        Assert.Equal(8, level.resources.money);
+        Assert.Equal(1, level.resources.saves);
+
+        Die(player);
+        Assert.True(coin2.activeSelf);
+        Assert.Equal(5, level.resources.money);
+        Assert.Equal(0, level.resources.saves);
+        Assert.Equal("5", shown.text);
+        Assert.True(level.tResources.time > 0.9f);
+
+        level.SaveToVault();
+        Assert.Equal(5, VaultManager.Instance.resources.money);
+        PersistentSingleton<CrossLevelResouces>.Instance.SavePackData();
+        InLevelResourceManager next = null;
+        Host.RegisterScene("Level2", () => {
+            Level();
+            Lives(1, new List<GameObject>());
+            next = new GameObject("Resources").AddComponent<InLevelResourceManager>();
+        });
+        SceneManager.LoadScene("Level2");
+        Host.Run(0.5f);
+        Assert.Equal(5, next.resources.money);
+        Assert.Equal(3, Singleton<LifeManager>.Instance._life);
+    }
+
+    [Fact]
+    public void J8_VaultKeepsItsMoneyForTheNextStart() {
+        string dir = Fresh();
+        VaultManager.Instance.AddResourcesToVault(new ResourcePacket { money = 7, saves = 1 });
+        VaultManager.Instance.Save();
+        Host.Reset();
+        Host.PersistentDataPath = dir;
+        Assert.Equal(7, VaultManager.Instance.resources.money);
+        Assert.True(VaultManager.Instance.HasEnough(new ResourcePacket { money = 7 }));
+        Assert.False(VaultManager.Instance.HasEnough(new ResourcePacket { money = 8 }));
+    }
+
+    [Fact]
+    public void J9_EachRespawnCostsALifeAndTheLastOpensTheLoseView() {
+        Fresh();
+        Character player;
+        LifeManager lives;
+        TakeSmallScreenshot shot;
+        var icons = new List<GameObject> { new GameObject("L1"), new GameObject("L2"), new GameObject("L3") };
+        var hudView = new GameObject("Hud view");
+        var loseView = new GameObject("Lose view");
+        using(Host.Loading()) {
+            player = Level();
+            Hud(hudView, loseView);
+            lives = Lives(2, icons);
+            new GameObject("Extra life").AddComponent<HealthInitialize>();
+            shot = new GameObject("Shot").AddComponent<TakeSmallScreenshot>();
+            new GameObject("Shoot on death").AddComponent<TakeScreenshotOnDeath>().shot = shot;
+        }
+        Host.Run(1.1f);
+        Assert.Equal(3, lives._life);
+        lives.SetLife(0);
+        Assert.Equal(3, lives._life);
+
+        Die(player);
+        Die(player);
+        Assert.Equal(1, lives._life);
+        Assert.Equal(new[] { true, false, false }, icons.ConvertAll(i => i.activeSelf));
+        Assert.Equal(0, shot.shotsTaken);
+        Assert.True(hudView.activeSelf);
+
+        Die(player);
+        Assert.Equal(0, lives._life);
+        Assert.Equal(1, shot.shotsTaken);
+        Assert.True(loseView.activeSelf);
+        Assert.False(hudView.activeSelf);
+        Assert.False(player.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void J10_HudViewsSwitchThePlayerAndAnOpenDialogFadesTheHuds() {
+        Fresh();
+        Character player;
+        HUDManager hud;
+        BossEncroach boss;
+        CanvasGroup hudGroup;
+        GameObject bubble;
+        var hudView = new GameObject("Hud view");
+        var loseView = new GameObject("Lose view");
+        using(Host.Loading()) {
+            player = Level();
+            boss = new GameObject("Boss").AddComponent<BossEncroach>();
+            boss.transform.SetParent(player.transform);
+            hud = Hud(hudView, loseView);
+            new GameObject("Only when hud").AddComponent<EnableOnlyWhenHud>();
+            hudGroup = new GameObject("Hud group").AddComponent<CanvasGroup>();
+            new GameObject("Fader").AddComponent<HudForDialogManager>().huds.Add(hudGroup);
+            bubble = new GameObject("Bubble");
+            bubble.AddComponent<AdjustFadeForDialog>();
+            bubble.SetActive(false);
+        }
+        int changes = 0;
+        hud.viewChangeEvent.Subscribe(u => changes++);
+        Host.Step();
+        Assert.True(hudView.activeSelf);
+        Assert.False(loseView.activeSelf);
+
+        hud.AnimCg("Lose");
+        Assert.Equal("Lose", hud.viewVisible);
+        Assert.False(player.GetComponent<CorgiController>().enabled);
+        Assert.False(player.GetComponent<Health>().enabled);
+        Assert.False(boss.IsEnabled);
+
+        hud.AnimCg("No such view");
+        Assert.Equal("Hud", hud.viewVisible);
+        Assert.True(hudView.activeSelf);
+        Assert.True(player.GetComponent<CorgiController>().enabled);
+        Assert.True(boss.IsEnabled);
+        Assert.Equal(3, changes);
+
+        bubble.SetActive(true);
+        Host.Run(0.6f);
+        Assert.Equal(0f, hudGroup.alpha, 3);
+        bubble.SetActive(false);
+        Host.Run(0.6f);
+        Assert.Equal(1f, hudGroup.alpha, 3);
+    }
+
+    [Fact]
+    public void J11_IntroLinesGoToTheirSpeakerAndTheOutroEndsTheLevel() {
+        Fresh();
+        ShowCharacterDialog dustin, npc;
+        LevelComplete goal;
+        Character player;
+        using(Host.Loading()) {
+            player = Level();
+            new GameObject("Resources").AddComponent<InLevelResourceManager>();
+            var cutscene = new GameObject("Cutscene").AddComponent<CutsceneManager>();
+            cutscene.introDialouge = Lines(CutsceneDialougeCharacters.dustin, "Hi", CutsceneDialougeCharacters.npc, "Hello");
+            cutscene.winDialouge = Lines(CutsceneDialougeCharacters.npc, "Well done");
+            dustin = Speaker(CutsceneDialougeCharacters.dustin);
+            npc = Speaker(CutsceneDialougeCharacters.npc);
+            goal = new GameObject("Goal").AddComponent<LevelComplete>();
+        }
+        int completed = 0;
+        StrangeEventManager.Instance.levelComplete.Subscribe(u => completed++);
+        Host.Run(1.1f);
+        Assert.Equal("Hi", dustin.text.text);
+        Assert.True(dustin.box.activeSelf);
+        Assert.False(npc.box.activeSelf);
+
+        dustin.Tap();
+        Host.Step();
+        Assert.Equal("Hello", npc.text.text);
+        Assert.True(npc.box.activeSelf);
+        Assert.False(dustin.box.activeSelf);
+
+        Host.TriggerEnter(goal.gameObject, player.GetComponent<Collider2D>());
+        Host.Step();
+        Assert.Equal("Well done", npc.text.text);
+        Host.Run(5f);
+        Assert.NotEqual(0, completed);
+    }
+
+    static Dialouge Lines(CutsceneDialougeCharacters a, string lineA, CutsceneDialougeCharacters b = default(CutsceneDialougeCharacters), string lineB = null) {
+        var d = ScriptableObject.CreateInstance<Dialouge>();
+        d.lines.Add(new DialougeLine { characterSpeaking = a, line = lineA });
+        if(lineB != null)
+            d.lines.Add(new DialougeLine { characterSpeaking = b, line = lineB });
+        return d;
+    }
+
+    static ShowCharacterDialog Speaker(CutsceneDialougeCharacters who) {
+        var go = new GameObject(who.ToString());
+        go.AddComponent<CharacterDialog>().whatIAm = who;
+        var show = go.AddComponent<ShowCharacterDialog>();
+        show.box = new GameObject("Bubble");
+        show.box.SetActive(false);
+        show.text = show.box.AddComponent<Text>();
+        return show;
+    }
+
+    [Fact]
+    public void J12_ReadingEarnsTheAchievementOnceAndItsProgressIsKept() {
+        string dir = Fresh();
+        Character player;
+        NewsPaper paper;
+        using(Host.Loading()) {
+            player = Level();
+            Achievements();
+            paper = new GameObject("Paper").AddComponent<NewsPaper>();
+        }
+        var earned = new List<Achievement>();
+        StrangeEventManager.Instance.achievementEarned.Subscribe(a => earned.Add(a));
+        Host.Step();
+        var body = player.GetComponent<Collider2D>();
+        Host.TriggerEnter(paper.gameObject, body);
+        Assert.Empty(earned);
+        Host.TriggerEnter(paper.gameObject, body);
+        Host.TriggerEnter(paper.gameObject, body);
+        Assert.Single(earned);
+        Assert.Equal("Casual reader", earned[0].Name);
+        AchievementManager.Instance.AddProgressToAchievement("No such achievement", 1);
+
+        Host.Reset();
+        Host.PersistentDataPath = dir;
+        UpdateAchievementDisplay row1, row2;
+        using(Host.Loading()) {
+            Achievements();
+            var list = new GameObject("List").AddComponent<AchievementListUpdate>();
+            list._container = list.transform;
+            row1 = Row(list.transform);
+            row2 = Row(list.transform);
+        }
+        Host.Step();
+        Assert.Equal("Casual reader", row1.title.text);
+        Assert.Equal("2/2", row1.progress.text);
+        Assert.Equal("0/100", row2.progress.text);
+        Assert.True(AchievementManager.Instance.Achievements[0].Earned);
+    }
+
+    static void Achievements() {
+        new GameObject("Achievements").AddComponent<AchievementManager>().Achievements = new[] {
+            new Achievement { Name = "Casual reader", target = 2, RewardPoints = 10 },
+            new Achievement { Name = "Money", target = 100, RewardPoints = 20 }
+        };
+    }
+
+    static UpdateAchievementDisplay Row(Transform list) {
+        var row = new GameObject("Row").AddComponent<UpdateAchievementDisplay>();
+        row.transform.SetParent(list);
+        row.title = new GameObject("Title").AddComponent<Text>();
+        row.progress = new GameObject("Progress").AddComponent<Text>();
+        row.icon = new GameObject("Icon").AddComponent<Image>();
+        return row;
+    }
+
+    static GameObject WeaponPrefab<T>(string name) where T: Weapon {
+        var go = new GameObject(name);
+        go.AddComponent<T>().TimeBetweenUses = 0.2f;
+        return go;
+    }
+
+    [Fact]
+    public void J13_PushSpendsChargesFiresOnItsEventAndRecharges() {
+        Fresh();
+        Character player;
+        Slider circle;
+        var shot = new GameObject("Push shot");
+        shot.AddComponent<Projectile>();
+        shot.AddComponent<PushProjectile>();
+        var push = WeaponPrefab<ForceShoot>("Push");
+        push.GetComponent<ForceShoot>().regenRate = 1f;
+        push.AddComponent<SimpleObjectPooler>().GameObjectToPool = shot;
+        shot.SetActive(false);
+        using(Host.Loading()) {
+            new GameObject("Upgrade").AddComponent<PushInitialize>().maxCharges = 2;
+            player = Level();
+            player.gameObject.AddComponent<CharacterHandleWeapon>().InitialWeapon = push.GetComponent<ForceShoot>();
+            circle = new GameObject("Circle").AddComponent<Slider>();
+            new GameObject("Cooldown").AddComponent<UICircleShoot>().circle = circle;
+        }
+        int fired = 0;
+        StrangeEventManager.Instance.pushFired.Subscribe(u => fired++);
+        Host.Step();
+        var handle = player.GetComponent<CharacterHandleWeapon>();
+        var weapon = (ForceShoot)handle.CurrentWeapon;
+        Assert.Equal(2, weapon.charges);
+
+        handle.ShootStart();
+        Assert.Equal(1, weapon.charges);
+        Host.Step();
+        Assert.True(circle.value < 0.5f);
+        Assert.Empty(Object.FindObjectsOfType<Projectile>());
+        new GameObject("Anim event").AddComponent<ForceShootEvent>().Event();
+        var flying = Assert.Single(Object.FindObjectsOfType<Projectile>());
+        var target = new GameObject("Pond").AddComponent<ExtraPushEffect>();
+        int reacted = 0;
+        target.onPush.AddListener(() => reacted++);
+        Host.TriggerStay(flying.gameObject, target.gameObject.AddComponent<BoxCollider2D>());
+        Assert.Equal(1, reacted);
+
+        Host.Run(0.3f);
+        Assert.Equal(1f, circle.value);
+        handle.ShootStart();
+        Host.Run(0.3f);
+        handle.ShootStart();
+        Assert.Equal(0, weapon.charges);
+        Assert.Equal(2, fired);
+
+        Host.Run(1f);
+        Assert.Equal(1, weapon.charges);
+        Host.Run(1f);
+        Assert.Equal(2, weapon.charges);
+    }
+
+    static Character ShakeLevel(bool droneDisabled) {
+        var pushType = new WeaponType { weapon = SelectedWeapon.push, prefab = WeaponPrefab<Weapon>("Push").GetComponent<Weapon>() };
+        var strongPush = new WeaponType { weapon = SelectedWeapon.push, prefab = WeaponPrefab<Weapon>("Strong push").GetComponent<Weapon>() };
+        var droneType = new WeaponType { weapon = SelectedWeapon.drone, prefab = WeaponPrefab<Weapon>("Drone").GetComponent<Weapon>() };
+        var freezeType = new WeaponType { weapon = SelectedWeapon.freeze, prefab = WeaponPrefab<Weapon>("Freeze").GetComponent<Weapon>() };
+        Character player;
+        using(Host.Loading()) {
+            player = Level();
+            if(droneDisabled)
+                new GameObject("No drone").AddComponent<DisableDroneManager>();
+            new GameObject("Weapons").AddComponent<ShakeInput>().weaponList = new List<WeaponType> { pushType, droneType };
+            player.gameObject.AddComponent<CharacterHandleWeapon>();
+            var shake = player.gameObject.AddComponent<ShakeToSwitchWeaponAbility>();
+            shake.pushUsed = strongPush;
+            var freeze = new GameObject("Big freeze").AddComponent<AddBigFreezeToCycle>();
+            freeze.power = freezeType;
+            freeze.shake = shake;
+            freeze.freezePool = new GameObject("Ice").AddComponent<SimpleObjectPooler>();
+        }
+        return player;
+    }
+
+    [Fact]
+    public void J15_EachShakeSwitchesToTheNextWeapon() {
+        Fresh();
+        var handle = ShakeLevel(false).GetComponent<CharacterHandleWeapon>();
+        var chosen = new List<SelectedWeapon>();
+        StrangeEventManager.Instance.setWeapon.Subscribe(w => chosen.Add(w));
+        Host.Step();
+        Assert.StartsWith("Strong push", handle.CurrentWeapon.name);
+
+        ShakeInput.Instance.Shake();
+        Assert.StartsWith("Drone", handle.CurrentWeapon.name);
+        ShakeInput.Instance.Shake();
+        Assert.StartsWith("Freeze", handle.CurrentWeapon.name);
+        ShakeInput.Instance.Shake();
+        Assert.StartsWith("Strong push", handle.CurrentWeapon.name);
+        Assert.Equal(new[] { SelectedWeapon.push, SelectedWeapon.drone, SelectedWeapon.freeze, SelectedWeapon.push }, chosen);
+    }
+
+    [Fact]
+    public void J15_ADisabledDroneStaysOutOfTheCycle() {
+        Fresh();
+        var handle = ShakeLevel(true).GetComponent<CharacterHandleWeapon>();
+        Host.Step();
+        ShakeInput.Instance.Shake();
+        Assert.StartsWith("Freeze", handle.CurrentWeapon.name);
+        ShakeInput.Instance.Shake();
+        Assert.StartsWith("Strong push", handle.CurrentWeapon.name);
+    }
+
+    [Fact]
+    public void J20_AFallenPlatformComesBackOnTheNextSpawn() {
+        Fresh();
+        Character player;
+        RepositionWhenTooFar baddie;
+        using(Host.Loading()) {
+            player = Level();
+            new GameObject("Platforms").AddComponent<FallingPlatformManager>();
+            var plat = new GameObject("Platform").AddComponent<FallingPlatformAlways>();
+            plat.transform.position = new Vector3(3, 0, 0);
+            new GameObject("Spawn clock").AddComponent<TimeSinceLastSpawn>().transform.position = new Vector3(1, 0, 0);
+            baddie = new GameObject("Baddie").AddComponent<RepositionWhenTooFar>();
+            baddie.transform.position = new Vector3(30, 0, 0);
+        }
+        Host.Run(0.6f);
+        var manager = FallingPlatformManager.Instance;
+        var first = Assert.Single(manager.activeList);
+        Assert.Single(Object.FindObjectsOfType<FallingPlatformAlways>());
+
+        Host.TriggerEnter(first.gameObject, new GameObject("Rock").AddComponent<BoxCollider2D>());
+        Host.Run(2f);
+        Assert.True(first.gameObject.activeSelf);
+        Host.TriggerEnter(first.gameObject, player.GetComponent<Collider2D>());
+        Host.Run(2f);
+        Assert.False(first.gameObject.activeSelf);
+        Assert.Single(manager.inActive);
+
+        Die(player);
+        var again = Assert.Single(manager.activeList);
+        Assert.NotSame(first, again);
+        Assert.Equal(3f, again.transform.position.x);
+        Assert.True(again.gameObject.activeSelf);
+        Assert.Empty(manager.inActive);
+        Assert.Equal(1f, baddie.transform.position.x);
+
+        Host.Run(0.6f);
+        player.transform.position = new Vector3(7, 0, 0);
+        Host.Step();
+        Assert.Equal(7f, TimeSinceLastSpawn.Instance.xDist, 2);
+        Assert.InRange(TimeSinceLastSpawn.Instance.time, 1f, 1.3f);
+    }
+    [Fact]
+    public void J16_BigFreezeFreezesTouchedEnemiesAndRechargesByTravel() {
+        Fresh();
+        Character player;
+        BigFreeze power;
+        RestorePowerByTravel recharge;
+        GameObject detector, enemy;
+        BoxCollider2D enemyBody;
+        var ice = new GameObject("Ice");
+        ice.AddComponent<PlayAnimOnCall>();
+        ice.SetActive(false);
+        var snow = new GameObject("Snow");
+        snow.AddComponent<SpriteRenderer>();
+        snow.transform.position = new Vector3(0, -50, 0);
+        using(Host.Loading()) {
+            player = Level();
+            recharge = player.gameObject.AddComponent<RestorePowerByTravel>();
+            recharge.distanceToRecover = 10f;
+            detector = new GameObject("Detector");
+            detector.AddComponent<DetectEnemies>().detect = detector.AddComponent<BoxCollider2D>();
+            power = new GameObject("Big freeze").AddComponent<BigFreeze>();
+            power.time = 2f;
+            power.effect = power.gameObject.AddComponent<SpawnEffect>();
+            power.effect.effect = snow;
+            enemy = new GameObject("Enemy");
+            enemy.AddComponent<CorgiController>();
+            enemyBody = enemy.AddComponent<BoxCollider2D>();
+            var freeze = enemy.AddComponent<FreezeEnemy>();
+            freeze.colList.Add(enemyBody);
+            freeze.freezeAnchor = enemy.transform;
+        }
+        var icePool = new GameObject("Ice pool").AddComponent<SimpleObjectPooler>();
+        icePool.GameObjectToPool = ice;
+        SpawningManager.Instance.InitPool("Freeze", icePool);
+        var immune = new List<bool>();
+        StrangeEventManager.Instance.isImuneToDamage.Subscribe(b => immune.Add(b));
+        Host.Step();
+
+        power.Freeze();
+        Host.TriggerEnter(detector, enemyBody);
+        Assert.False(enemy.GetComponent<CorgiController>().enabled);
+        Assert.False(enemyBody.enabled);
+        Assert.Equal(2, Object.FindObjectsOfType<SpriteRenderer>().Length);
+        Assert.True(recharge.IsRecharging);
+
+        Host.Run(2.1f);
+        Assert.True(enemy.GetComponent<CorgiController>().enabled);
+        Assert.True(enemyBody.enabled);
+        Assert.Equal(new[] { false, true, false }, immune);
+        player.transform.position = new Vector3(12, 0, 0);
+        Host.Step();
+        Assert.False(recharge.IsRecharging);
+    }
+
+    [Fact]
+    public void J17_BackstepIsOnCooldownUntilThePlayerPassesItsXAgain() {
+        Fresh();
+        Character player;
+        JumpCharacterBack back;
+        Slider bar;
+        using(Host.Loading()) {
+            player = Level();
+            player.gameObject.AddComponent<ForcedMoveAbility>();
+            back = new GameObject("Backstep").AddComponent<JumpCharacterBack>();
+            back.jumpBack = new Vector2(-10, 0);
+            bar = new GameObject("Bar").AddComponent<Slider>();
+            new GameObject("Backstep UI").AddComponent<UIFillBackstep>().fill = bar;
+        }
+        player.GetComponent<CorgiController>().State.IsGrounded = true;
+        Host.Step();
+        back.BackPressed();
+        Host.Run(0.2f);
+        float stepX = player.transform.position.x;
+        Assert.True(stepX < -1f);
+        Assert.True(UIFillBackstep.Instance.isOnCooldown);
+        Assert.Equal(0f, bar.value, 2);
+
+        player.GetComponent<CorgiController>().SetForce(Vector2.zero);
+        Host.Step();
+        player.transform.position = new Vector3(stepX / 2, 0, 0);
+        Host.Step();
+        Assert.Equal(0.5f, bar.value, 2);
+        back.BackPressed();
+        Assert.Equal(stepX / 2, player.transform.position.x, 2);
+
+        player.transform.position = new Vector3(0.5f, 0, 0);
+        Host.Step();
+        Assert.False(UIFillBackstep.Instance.isOnCooldown);
+        Assert.Equal(1f, bar.value);
+    }
+
+    [Fact]
+    public void J17_ForwardMovementIsOffOnlyWhileThePlayerIsInTheZone() {
+        Fresh();
+        Character player;
+        GameObject zone;
+        using(Host.Loading()) {
+            player = Level();
+            player.gameObject.AddComponent<CharacterHorizontalMovement>();
+            zone = new GameObject("Zone");
+            zone.AddComponent<DisableForwardMovement>();
+        }
+        Host.Step();
+        var walk = player.GetComponent<CharacterHorizontalMovement>();
+        Host.TriggerEnter(zone, new GameObject("Crate").AddComponent<BoxCollider2D>());
+        Assert.True(walk.AbilityPermitted);
+        Host.TriggerEnter(zone, player.GetComponent<Collider2D>());
+        Assert.False(walk.AbilityPermitted);
+        Host.TriggerExit(zone, player.GetComponent<Collider2D>());
+        Assert.True(walk.AbilityPermitted);
+    }
+
+    [Fact]
+    public void J18_ConvertCoinsSwapsCoinsForLampsUntilTheTimerRunsOutPausedOffTheHud() {
+        Fresh();
+        HUDManager hud;
+        LampManager lamps;
+        GameObject coin, portal;
+        SpriteRenderer black;
+        var lamp = new GameObject("Lamp");
+        lamp.SetActive(false);
+        using(Host.Loading()) {
+            hud = Hud(new GameObject("Hud view"), new GameObject("Lose view"));
+            new GameObject("Events").AddComponent<StrangeEventManager>();
+            coin = new GameObject("Coin");
+            coin.transform.position = new Vector3(4, 1, 0);
+            portal = new GameObject("Portal");
+            portal.SetActive(false);
+            lamps = new GameObject("Lamps").AddComponent<LampManager>();
+            lamps.timeToWait = 2f;
+            lamps.isExchanged.Add(coin);
+            lamps.turnOn.Add(portal);
+            var pool = lamps.gameObject.AddComponent<SimpleObjectPooler>();
+            pool.GameObjectToPool = lamp;
+            lamps.pool = pool;
+            black = new GameObject("Black").AddComponent<SpriteRenderer>();
+            black.color = new Color(0, 0, 0, 0);
+            new GameObject("Camera").AddComponent<CameraAnimation>().black = black;
+        }
+        Host.Step();
+        StrangeEventManager.Instance.convertCoins.OnNext(Unit.Default);
+        Assert.False(coin.activeSelf);
+        Assert.True(portal.activeSelf);
+        var shown = Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("Lamp") && t != lamps.transform);
+        Assert.Equal(new Vector3(4, 1, 0), shown.position);
+
+        Host.Run(1f);
+        Assert.True(black.color.a > 0.2f);
+        hud.AnimCg("Lose");
+        Host.Run(3f);
+        Assert.False(coin.activeSelf);
+        hud.AnimCg("Hud");
+        Host.Run(1.2f);
+        Assert.True(coin.activeSelf);
+        Assert.False(shown.gameObject.activeSelf);
+        Host.Run(1.1f);
+        Assert.Equal(0f, black.color.a, 2);
+    }
+
+    [Fact]
+    public void J28_PlatformCarriesThePlayerAndASpawnedObjectFollowsItsSpawner() {
+        Fresh();
+        Character player;
+        GameObject platform, spawner;
+        // A prefab here is a live object; following itself keeps it in place.
+        var follower = new GameObject("Follower");
+        follower.AddComponent<FolowObject>()._toFollow = follower.transform;
+        using(Host.Loading()) {
+            player = Level();
+            platform = new GameObject("Platform");
+            platform.AddComponent<AttatchToPlatform>()._release = 1f;
+            spawner = new GameObject("Spawner");
+            spawner.AddComponent<SpawnOnEnable>().prefab = follower;
+        }
+        Host.Step();
+        Host.TriggerEnter(platform, player.GetComponent<Collider2D>());
+        Assert.Same(platform.transform, player.transform.parent);
+        Host.Run(1.1f);
+        Assert.Null(player.transform.parent);
+
+        spawner.SetActive(false);
+        spawner.SetActive(true);
+        var copy = Assert.Single(Object.FindObjectsOfType<FolowObject>(), f => f.gameObject != follower);
+        spawner.transform.position = new Vector3(5, 0, 0);
+        Host.Run(3f);
+        Assert.Equal(5f, copy.transform.position.x, 1);
+    }
+    [Fact]
+    public void J14_TheDroneFollowsThePlayerAndShootsFromItsGun() {
+        Fresh();
+        Character player;
+        GameObject drone, zone;
+        Transform gun;
+        var shot = new GameObject("Drone shot");
+        shot.AddComponent<Projectile>();
+        shot.SetActive(false);
+        var dronePrefab = WeaponPrefab<DroneShoot>("Drone gun");
+        dronePrefab.AddComponent<SimpleObjectPooler>().GameObjectToPool = shot;
+        var droneType = new WeaponType { weapon = SelectedWeapon.drone, prefab = dronePrefab.GetComponent<Weapon>() };
+        using(Host.Loading()) {
+            player = Level();
+            new GameObject("DronePos").transform.SetParent(player.transform);
+            player.transform.Find("DronePos").localPosition = new Vector3(-1, 2, 0);
+            player.gameObject.AddComponent<CharacterHandleWeapon>().InitialWeapon = droneType.prefab;
+            new GameObject("Weapons").AddComponent<ShakeInput>().weaponList = new List<WeaponType> { null, null };
+            new GameObject("Equipped drone").AddComponent<DroneEquipedWeapon>().weapon = droneType;
+            drone = new GameObject("Drone");
+            drone.transform.position = new Vector3(-20, 0, 0);
+            drone.AddComponent<SmoothFolow>().enabled = false;
+            var manager = drone.AddComponent<DroneManager>();
+            manager._animation = drone.AddComponent<Spine.Unity.SkeletonAnimation>();
+            manager._shoot = drone.AddComponent<SpineAnimData>();
+            manager._shoot.animName = "shoot";
+            gun = new GameObject("Gun").transform;
+            gun.SetParent(drone.transform);
+            manager.gunPos = gun;
+            var animEvent = drone.AddComponent<DroneShootEvent>();
+            manager.evtShoot = new UnityEvent();
+            manager.evtShoot.AddListener(animEvent.Shoot);
+            zone = new GameObject("Drone zone");
+            zone.AddComponent<EnableDrone>().triggerTarget = drone.GetComponent<SmoothFolow>();
+        }
+        player.GetComponent<CorgiController>().State.IsGrounded = true;
+        Host.Step();
+        Assert.Same(droneType, ShakeInput.Instance.weaponList[1]);
+        Host.Run(1f);
+        Assert.Equal(-20f, drone.transform.position.x);
+
+        Host.TriggerEnter(zone, player.GetComponent<Collider2D>());
+        Host.Run(4f);
+        Assert.Equal(-1f, drone.transform.position.x, 1);
+        Assert.Equal(2f, drone.transform.position.y, 1);
+
+        player.GetComponent<CharacterHandleWeapon>().ShootStart();
+        var fired = Assert.Single(Object.FindObjectsOfType<Projectile>());
+        Assert.Equal(gun.position.x, fired.transform.position.x, 3);
+        Assert.Equal(gun.position.y, fired.transform.position.y, 3);
+    }
+
+    [Fact]
+    public void J19_OnlyTheChosenLaneKeepsItsCollidersAndBodies() {
+        Fresh();
+        var lanes = new List<GameObject>();
+        using(Host.Loading()) {
+            var manager = new GameObject("Lanes").AddComponent<LaneManager>();
+            manager.startLane = 0;
+            for(int i = 0; i < 2; i++) {
+                var lane = new GameObject("Lane " + i);
+                lane.AddComponent<BoxCollider2D>();
+                lane.AddComponent<Rigidbody2D>();
+                var finder = new GameObject("Finder " + i).AddComponent<LaneColliderFinder>();
+                finder.laneToSearch = lane;
+                finder.laneNumber = i;
+                manager.finders.Add(finder);
+                lanes.Add(lane);
+            }
+        }
+        Host.Step();
+        Assert.True(lanes[0].GetComponent<BoxCollider2D>().enabled);
+        Assert.False(lanes[1].GetComponent<BoxCollider2D>().enabled);
+        Assert.True(lanes[1].GetComponent<Rigidbody2D>().isKinematic);
+
+        LaneManager.Instance.ChangeLane(1);
+        Assert.False(lanes[0].GetComponent<BoxCollider2D>().enabled);
+        Assert.True(lanes[1].GetComponent<BoxCollider2D>().enabled);
+        Assert.False(lanes[1].GetComponent<Rigidbody2D>().isKinematic);
+    }
+
+    [Fact]
+    public void J27_RunInputFollowsTheForwardDirectionAndAZoneFlipsIt() {
+        Fresh();
+        GameObject turn;
+        using(Host.Loading()) {
+            new GameObject("Run").AddComponent<DirectionalRunManager>();
+            turn = new GameObject("Turn");
+            turn.AddComponent<SwitchForwardDirection>();
+        }
+        Host.Step();
+        DirectionalRunManager.Instance.Forward();
+        Assert.Equal(1f, InputManager.Instance.PrimaryMovement.x);
+        Host.TriggerEnter(turn, new GameObject("Anything").AddComponent<BoxCollider2D>());
+        DirectionalRunManager.Instance.Forward();
+        Assert.Equal(-1f, InputManager.Instance.PrimaryMovement.x);
+        DirectionalRunManager.Instance.Stop();
+        Assert.Equal(0f, InputManager.Instance.PrimaryMovement.x);
+    }
+}

@@ -1,0 +1,752 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using dalritec;
+using Ricimi;
+using UniRx;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using Xunit;
+using zendator;
+using zendator.items;
+using zendator.remote;
+using zendator.ui;
+
+public class MetaGameTests
+{
+    static string Fresh(string path = null)
+    {
+        Host.Reset();
+        Host.PersistentDataPath = path ?? Directory.CreateTempSubdirectory("meta-tests").FullName;
+        typeof(helpers.UniqueString).GetField("_usedStrings", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        return Host.PersistentDataPath;
+    }
+
+    // A settings asset as Resources would give it on a fresh start.
+    static T Setting<T>(string name) where T : ScriptableObject
+    {
+        typeof(Scriptable<T>).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        var asset = ScriptableObject.CreateInstance<T>();
+        Host.AddResource(name, asset);
+        return asset;
+    }
+
+    static T Comp<T>(string name, int maxStack = 1) where T : MetaComponent
+    {
+        var c = new GameObject(name).AddComponent<T>();
+        c.myName = name;
+        c.myTitle = name + " title";
+        c.myDescr = name + " text";
+        c.Icon = new Sprite();
+        c.maxStack = maxStack;
+        c.showInActionBar = true;
+        return c;
+    }
+
+    static ItemDb Catalogue()
+    {
+        var db = Setting<ItemDb>("ItemDb");
+        db.items.Add(Comp<PwrCart>("cart", 3));
+        db.items.Add(Comp<PwrAttract>("magnet"));
+        return db;
+    }
+
+    static T UI<T>(string name = "ui") where T : Component
+    {
+        return new GameObject(name).AddComponent<T>();
+    }
+
+    static ItemBase Gatcha(string name)
+    {
+        var item = ScriptableObject.CreateInstance<ItemBase>();
+        item.name = name;
+        item.title = name;
+        item.desc = name + " text";
+        item.icon = new Sprite();
+        item.price = 10;
+        return item;
+    }
+
+    static AllGatchaItems AllOf(params ItemBase[] items)
+    {
+        var all = ScriptableObject.CreateInstance<AllGatchaItems>();
+        all.items.AddRange(items);
+        return all;
+    }
+
+    static void Click(Component c)
+    {
+        c.GetComponent<Button>().onClick.Invoke();
+    }
+
+    static void AddMoney(int money)
+    {
+        var pack = new ResourcePacket();
+        pack.money = money;
+        VaultManager.Instance.AddResourcesToVault(pack);
+    }
+
+    [Fact]
+    public void J1_VaultSavesItemsAndMoneyAndLoadsThemOnTheNextStart()
+    {
+        string path = Fresh();
+        var db = Catalogue();
+        var vault = UI<PlayerVault>("vault");
+        vault.AddItemToInventory("cart");
+        vault.AddItemToInventory("magnet");
+        vault.AddCoin(50);
+        vault.RemCoin(20);
+        vault.AddGem(4);
+        Assert.NotEqual(vault.savedInventory[0].uId, vault.savedInventory[1].uId);
+
+        Fresh(path);
+        db = Catalogue();
+        ShowTotal total;
+        using (Host.Loading())
+        {
+            total = UI<ShowTotal>("total");
+            total.coinTxt = UI<Text>();
+            total.gemTxt = UI<Text>();
+        }
+        Host.Run(0.6f);
+
+        Assert.Equal("30", total.coinTxt.text);
+        Assert.Equal("4", total.gemTxt.text);
+        var loaded = PlayerVault.Instance.savedInventory;
+        Assert.Equal(new[] { "cart", "magnet" }, loaded.Select(i => i.name));
+        Assert.Same(db.items[0].Icon, loaded[0].icon);
+        Assert.Equal("magnet title", loaded[1].title);
+
+        string cartId = loaded[0].uId;
+        PlayerVault.Instance.GetItem(cartId);
+        PlayerVault.Instance.GetToken(cartId);
+        PlayerVault.Instance.UseItems();
+        Assert.Equal("cart", Assert.Single(PlayerVault.Instance.Inventory).myName);
+        Assert.Equal("magnet", Assert.Single(PlayerVault.Instance.savedInventory).name);
+    }
+
+    [Fact]
+    public void ItemStackIsClampedToItsMaximum()
+    {
+        Fresh();
+        var db = Catalogue();
+        Item cart = db.GetItem("cart");
+        cart.Ammount = 5;
+        Assert.Equal(3, cart.Ammount);
+        Assert.NotSame(cart, db.GetItem("cart"));
+    }
+
+    static ActionItemBtn ActionButton(string name)
+    {
+        var btn = new GameObject(name).AddComponent<Button>().gameObject.AddComponent<ActionItemBtn>();
+        btn._icon = UI<Image>();
+        btn.gameObject.SetActive(false);
+        return btn;
+    }
+
+    [Fact]
+    public void J6_ItemsInUseReachTheActionBarAndAPressUsesThem()
+    {
+        Fresh();
+        var db = Catalogue();
+        var vault = PlayerVault.Instance;
+        vault.AddItemToInventory("cart");
+        vault.AddItemToInventory("magnet");
+        foreach (var item in vault.savedInventory.ToList())
+        {
+            vault.GetItem(item.uId);
+            vault.GetToken(item.uId);
+        }
+        UI<NextScene>("next").Load();
+        Assert.Empty(vault.savedInventory);
+
+        UIResourceManager bar;
+        PlayerAvatarManager avatar;
+        using (Host.Loading())
+        {
+            avatar = UI<PlayerAvatarManager>("avatar");
+            avatar.player = UI<SpriteRenderer>("player");
+            avatar.bigKey = new GameObject("big key");
+            avatar.cart = new GameObject("cart");
+            avatar.magnet = new GameObject("magnet");
+            avatar.shieldImp = new GameObject("impact shield");
+            avatar.shieldProj = new GameObject("projectile shield");
+            avatar.fastTravel = new GameObject("fast travel");
+            bar = UI<UIResourceManager>("bar");
+            bar._stamina = UI<Slider>();
+            bar._keys = UI<Text>();
+            bar._coins = UI<Text>();
+            bar._finCoins = UI<Text>();
+            bar._scorecard = new GameObject("score card");
+            bar._aBtn = ActionButton("a");
+            bar._bBtn = ActionButton("b");
+            bar._cBtn = ActionButton("c");
+            bar._saBtn = ActionButton("sa");
+            bar._sbBtn = ActionButton("sb");
+            bar._scBtn = ActionButton("sc");
+            UI<InfRunLevelDataManager>("run");
+        }
+        Host.Step();
+        var meta = InfRunLevelDataManager.Instance._meta;
+        Assert.Same(db.items[0].Icon, bar._aBtn._icon.sprite);
+        Assert.Same(db.items[1].Icon, bar._bBtn._icon.sprite);
+        Assert.False(bar._cBtn.gameObject.activeSelf);
+        meta.Coins += 5;
+        Assert.Equal("5", bar._coins.text);
+        Assert.Equal("0", bar._keys.text);
+
+        Click(bar._aBtn);
+        Assert.True(meta.IgnoreStamina);
+        Assert.True(avatar.cart.activeSelf);
+        Assert.False(bar._aBtn.gameObject.activeSelf);
+        Host.Run(db.items[0].duration + 0.1f);
+        Assert.False(meta.IgnoreStamina);
+        Assert.False(avatar.cart.activeSelf);
+
+        bar.SetScoreCard(true);
+        Assert.True(bar._scorecard.activeSelf);
+        Assert.Equal("magnet", Assert.Single(vault.savedInventory).name);
+    }
+
+    [Fact]
+    public void J2_ShopBuysWithEnoughMoneyAndOpensTheNotEnoughPopupWithout()
+    {
+        Fresh();
+        Catalogue();
+        var price = new Purchaseable();
+        price.coin = 100;
+        price.gems = 2;
+        Setting<EconomySettings>("EconomySettings").prices["cart"] = price;
+        PurchaseListing listing;
+        CanvasGroup noCoin, noGem;
+        using (Host.Loading())
+        {
+            var menu = UI<MenuFlow>("menu");
+            menu.firstScene = "shop";
+            menu.menuStates = new Dictionary<string, CanvasGroup> { { "shop", UI<CanvasGroup>() } };
+            noCoin = UI<CanvasGroup>();
+            noGem = UI<CanvasGroup>();
+            menu.popupStates = new Dictionary<string, CanvasGroup> { { "NotEnoughCoin", noCoin }, { "NotEnoughGem", noGem } };
+            listing = UI<PurchaseListing>("listing");
+            listing.myName = "cart";
+            listing.icon = UI<Image>();
+            listing.title = UI<Text>();
+            listing.descr = UI<Text>();
+            listing.coinPrice = UI<Text>();
+            listing.GemPrice = UI<Text>();
+        }
+        Host.Step();
+        listing.DoUpdate();
+        Assert.Equal("cart title", listing.title.text);
+        Assert.Equal("100", listing.coinPrice.text);
+        Assert.Equal("2", listing.GemPrice.text);
+
+        var vault = PlayerVault.Instance;
+        vault.AddCoin(99);
+        listing.BuyCoin();
+        Assert.True(noCoin.interactable);
+        Assert.Empty(vault.savedInventory);
+
+        vault.AddCoin(1);
+        listing.BuyCoin();
+        Assert.Equal(0, vault.coins);
+        Assert.Equal("cart", Assert.Single(vault.savedInventory).name);
+
+        listing.BuyGem();
+        Assert.True(noGem.interactable);
+        vault.AddGem(2);
+        listing.BuyGem();
+        Assert.Equal(0, vault.gems);
+        Assert.Equal(2, vault.savedInventory.Count);
+    }
+
+    static LevelSelectButton LevelButton(string zone, string lvl)
+    {
+        LevelSelectButton button;
+        using (Host.Loading())
+        {
+            var menu = UI<MenuFlow>("menu");
+            menu.menuStates = new Dictionary<string, CanvasGroup> { { "levels", UI<CanvasGroup>() } };
+            menu.firstScene = "levels";
+            menu.lockedSprite = new Sprite();
+            menu.unlockedSprite = new Sprite();
+            button = new GameObject("level").AddComponent<Button>().gameObject.AddComponent<LevelSelectButton>();
+            button.zone = zone;
+            button.lvl = lvl;
+            button.bgImage = UI<Image>();
+            button.displayText = new GameObject("text");
+        }
+        Host.Step();
+        return button;
+    }
+
+    [Fact]
+    public void J3_MenuFlowFadesInTheFirstMenuAndAButtonSwitchesMenus()
+    {
+        Fresh();
+        MenuFlow menu;
+        CanvasGroup main, shop, info;
+        MenuFlowButton toShop;
+        using (Host.Loading())
+        {
+            menu = UI<MenuFlow>("menu");
+            main = UI<CanvasGroup>("main");
+            shop = UI<CanvasGroup>("shop");
+            info = UI<CanvasGroup>("info");
+            info.gameObject.SetActive(false);
+            menu.menuStates = new Dictionary<string, CanvasGroup> { { "main", main }, { "shop", shop } };
+            menu.popupStates = new Dictionary<string, CanvasGroup> { { "info", info } };
+            menu.firstScene = "main";
+            toShop = new GameObject("to shop").AddComponent<Button>().gameObject.AddComponent<MenuFlowButton>();
+            toShop.menuToShow = "shop";
+        }
+        int changes = 0;
+        menu.viewChangeEvent.Subscribe(_ => changes++);
+        Host.Run(0.6f);
+        Assert.Equal(1f, main.alpha);
+        Assert.Equal(0f, shop.alpha);
+        Assert.Equal(1, changes);
+
+        Click(toShop);
+        Host.Run(0.6f);
+        Assert.Equal(0f, main.alpha);
+        Assert.Equal(1f, shop.alpha);
+        Assert.True(shop.interactable);
+        Assert.False(main.interactable);
+        Assert.Equal(2, changes);
+
+        menu.AnimCgPopup("info");
+        Host.Run(0.6f);
+        Assert.True(info.gameObject.activeSelf);
+        Assert.Equal(1f, info.alpha);
+        Assert.Equal(1f, shop.alpha);
+    }
+
+    [Fact]
+    public void J4_DraggingARowOntoASlotMarksTheItemInUseUntilReleased()
+    {
+        Fresh();
+        Catalogue();
+        var vault = PlayerVault.Instance;
+        vault.AddItemToInventory("cart");
+        vault.AddItemToInventory("magnet");
+        var hat = Gatcha("hat");
+        MenuFlow menu;
+        InventoryInitList list;
+        InventoryDropMe slot;
+        Image tint;
+        using (Host.Loading())
+        {
+            menu = UI<MenuFlow>("menu");
+            menu.menuStates = new Dictionary<string, CanvasGroup> { { "inventory", UI<CanvasGroup>() } };
+            menu.firstScene = "inventory";
+            var row = UI<Image>("row").gameObject.AddComponent<InventoryDragMe>();
+            row.myImg = row.GetComponent<Image>();
+            row.titleTxt = UI<Text>("title");
+            row.descrTxt = UI<Text>("descr");
+            row.titleTxt.transform.SetParent(row.transform);
+            row.descrTxt.transform.SetParent(row.transform);
+            list = UI<InventoryInitList>("list");
+            list.prefab = row.gameObject;
+            slot = UI<Image>("slot").gameObject.AddComponent<InventoryDropMe>();
+            slot.receivingImage = slot.GetComponent<Image>();
+            slot.btn = slot.gameObject.AddComponent<Button>();
+            slot.btn.enabled = false;
+            var unlock = UI<Image>("hat icon").gameObject.AddComponent<EnableWhenUnlocked>();
+            unlock.myData = hat;
+            unlock.lockedColor = Color.black;
+            tint = unlock.GetComponent<Image>();
+        }
+        Host.Step();
+        var rows = list.GetComponentsInChildren<InventoryDragMe>();
+        Assert.Equal(new[] { "cart title", "magnet title" }, rows.Select(r => r.titleTxt.text));
+        Assert.Equal(Color.black, tint.color);
+
+        Host.Drag(rows[0].gameObject, slot.gameObject);
+        Assert.True(vault.GetItem(rows[0].uid).inUse.GetValue());
+        Assert.Same(rows[0].sprite, slot.receivingImage.sprite);
+        Assert.True(slot.btn.enabled);
+        Host.Drag(rows[0].gameObject, slot.gameObject);
+        Assert.True(vault.GetItem(rows[0].uid).inUse.GetValue());
+        slot.Release();
+        Assert.False(vault.GetItem(rows[0].uid).inUse.GetValue());
+
+        hat.Initialize();
+        hat.PurchaseForZero();
+        menu.AnimCg("inventory");
+        Host.Step();
+        Assert.Equal(Color.white, tint.color);
+        Assert.Equal(2, list.GetComponentsInChildren<InventoryDragMe>().Length);
+    }
+
+    [Fact]
+    public void J5_LevelButtonIsLockedUntilUnlockedAndAClickSetsTheOptions()
+    {
+        string path = Fresh();
+        var zone = new LevelZone();
+        zone.bgThemeName = "desert";
+        zone.levels = new List<dalritec.Level> { new dalritec.Level(), new dalritec.Level() };
+        zone.levels[0].levelName = "1";
+        zone.levels[1].levelName = "2";
+        var button = LevelButton("A", "2");
+        Assert.False(button.GetComponent<Button>().enabled);
+        Assert.False(button.displayText.activeSelf);
+        Assert.Same(MenuFlow.Instance.lockedSprite, button.bgImage.sprite);
+
+        LevelPersist.Unlock("A2");
+        Fresh(path);
+        Setting<LevelObjects>("LevelObjects").zones["A"] = zone;
+        var options = Setting<Options>("Options");
+        button = LevelButton("A", "2");
+        Assert.True(button.GetComponent<Button>().enabled);
+        Assert.Same(MenuFlow.Instance.unlockedSprite, button.bgImage.sprite);
+
+        Click(button);
+        Assert.Same(zone, options.zone);
+        Assert.Same(zone.levels[1], options.level);
+        Assert.Equal("A2", options.lvlSaveId);
+        Assert.Equal(2, options.LvlNum);
+    }
+
+    [Fact]
+    public void WeightedRandomPicksByWeight()
+    {
+        var light = new SpawnRatio();
+        light.weight = 1;
+        var heavy = new SpawnRatio();
+        heavy.weight = 3;
+        var brokers = new List<SpawnRatio> { light, heavy };
+        int heavyPicks = Enumerable.Range(0, 4000).Count(_ => WeightedRandom.GetRandom(brokers) == heavy);
+        Assert.InRange(heavyPicks, 2700, 3300);
+        heavy.weight = 0;
+        light.weight = 0;
+        Assert.Null(WeightedRandom.GetRandom(brokers));
+    }
+
+    [Fact]
+    public void J7_WheelLandsOnAPrizeThatGetsUnlockedAndAnExtraSpinCostsCoins()
+    {
+        Fresh();
+        var prizes = Enumerable.Range(0, 8).Select(i => Gatcha("prize" + i)).ToList();
+        var crown = Gatcha("crown");
+        SpinWheel wheel;
+        SpinManager spin;
+        using (Host.Loading())
+        {
+            UI<Canvas>("canvas");
+            wheel = UI<SpinWheel>("wheel");
+            wheel.icons = Enumerable.Range(0, 8).Select(i => UI<Image>("slot" + i)).ToList();
+            spin = UI<SpinManager>("spin");
+            spin.allItems = AllOf(prizes.Concat(new[] { crown }).ToArray());
+            spin.grandPrize = crown;
+            spin.spinButton = new GameObject("spin button");
+            spin.buyButton = new GameObject("buy button");
+            spin.popup = UI<Popup>("spin popup");
+            spin.prizeOpen = UI<PopupOpener>("prize opener");
+            spin.prizeOpen.popupPrefab = new GameObject("prize popup");
+            spin.prizeOpen.popupPrefab.SetActive(false);
+            spin.noCoinPopup = UI<PopupOpener>("no coin opener");
+            spin.noCoinPopup.popupPrefab = new GameObject("no coin popup");
+            spin.noCoinPopup.popupPrefab.SetActive(false);
+            spin.SpinComplete = new UnityEvent();
+        }
+        Host.Step();
+        Assert.Equal(prizes.Select(p => p.icon).OrderBy(s => s.GetInstanceID()), wheel.icons.Select(i => i.sprite).OrderBy(s => s.GetInstanceID()));
+        Assert.True(spin.spinButton.activeSelf);
+        Assert.Equal("00:00:00", SpinManager.TimeRemain());
+
+        wheel.Spin();
+        Host.Run(wheel.spinTime + 0.1f);
+        var won = prizes.Where(p => { p.Initialize(); return p._ulock.purchased; }).ToList();
+        Assert.Same(SpinManager.lastSprite, Assert.Single(won).icon);
+        Assert.Equal(7, SpinManager.remainUntilGrandPrize);
+        Assert.False(spin.spinButton.activeSelf);
+        Assert.StartsWith("Next spin in", SpinManager.TimeRemain());
+
+        spin.Purchase();
+        Assert.False(spin.spinButton.activeSelf);
+        AddMoney(spin.newRollPrice);
+        spin.Purchase();
+        Assert.True(spin.spinButton.activeSelf);
+        Assert.Equal(0, VaultManager.Instance.resources.money);
+    }
+
+    [Fact]
+    public void J23_ItemListShowsLocksAndTheStoreSellsForTheVaultsMoney()
+    {
+        string path = Fresh();
+        var hat = Gatcha("hat");
+        var scarf = Gatcha("scarf");
+        hat.Initialize();
+        hat.PurchaseForZero();
+        var all = AllOf(hat, scarf);
+        var lockedPopup = new GameObject("locked popup");
+        lockedPopup.SetActive(false);
+        var rows = new List<UpdateItem>();
+        var listings = new List<StoreListing>();
+        using (Host.Loading())
+        {
+            var gen = UI<GenItems>("gen");
+            gen._FullList = all;
+            gen._container = new GameObject("container").transform;
+            var store = UI<GenStoreListing>("store");
+            store._FullList = all;
+            store._container = new GameObject("store container").transform;
+            for (int i = 0; i < 3; i++)
+            {
+                var row = UI<UpdateItem>("row" + i);
+                row.gameObject.AddComponent<PopupOpener>();
+                row.icon = UI<Image>();
+                row._lock = new GameObject("lock");
+                row._lockedPopup = lockedPopup;
+                row.transform.SetParent(gen._container);
+                rows.Add(row);
+                var listing = UI<StoreListing>("listing" + i);
+                listing.icon = UI<Image>();
+                listing.title = UI<Text>();
+                listing.desc = UI<Text>();
+                listing.price = UI<Text>();
+                listing.transform.SetParent(store._container);
+                listings.Add(listing);
+            }
+        }
+        Host.Step();
+        Assert.Equal(new[] { true, true, false }, rows.Select(r => r.gameObject.activeSelf));
+        Assert.False(rows[0]._lock.activeSelf);
+        Assert.True(rows[1]._lock.activeSelf);
+        Assert.Same(lockedPopup, rows[1].GetComponent<PopupOpener>().popupPrefab);
+        Assert.Equal("scarf", listings[1].title.text);
+        Assert.Equal("10", listings[1].price.text);
+        Assert.False(listings[2].gameObject.activeSelf);
+
+        AddMoney(9);
+        listings[1].Buy();
+        scarf.Initialize();
+        Assert.False(scarf._ulock.purchased);
+        AddMoney(1);
+        listings[1].Buy();
+        Assert.Equal(0, VaultManager.Instance.resources.money);
+
+        Fresh(path);
+        var scarfAgain = Gatcha("scarf");
+        scarfAgain.Initialize();
+        Assert.True(scarfAgain._ulock.purchased);
+    }
+
+    static zendator.Level Stage(string name, int stars, bool open)
+    {
+        var level = new zendator.Level();
+        level.levelName = name;
+        level.maxStarsRecived = stars;
+        level.canBeAccessed = open;
+        return level;
+    }
+
+    static Adventure World()
+    {
+        var adv = ScriptableObject.CreateInstance<Adventure>();
+        adv.levels.Add(Stage("L1", 2, true));
+        adv.levels.Add(Stage("L2", 0, true));
+        adv.levels.Add(Stage("L3", 0, false));
+        return adv;
+    }
+
+    [Fact]
+    public void AdventureLevelsFollowTheirOrder()
+    {
+        var adv = World();
+        Assert.Equal("L2", adv.LevelAfterThis("L1").levelName);
+        Assert.Equal("L3", adv.LevelAfterThis("L3").levelName);
+        Assert.Equal("L1", adv.LevelAfterThis("nowhere").levelName);
+        Assert.Equal(2, adv.LevelNumber("L2"));
+        Assert.Equal("L2", adv.NextLevelToPlay().levelName);
+        Assert.Equal(1, adv.LevelsComplete().Item1);
+        Assert.Equal(3, adv.LevelsComplete().Item2);
+    }
+
+    [Fact]
+    public void J26_CardsShowProgressAndFirstIncompleteLoadsItsScene()
+    {
+        Fresh();
+        var adv = World();
+        bool loaded = false;
+        Host.RegisterScene("L2", () => loaded = true);
+        AdventureCard card;
+        LevelCard locked;
+        GoToFirstIncomplete go;
+        using (Host.Loading())
+        {
+            card = new GameObject("card").AddComponent<Button>().gameObject.AddComponent<AdventureCard>();
+            card.adventure = adv;
+            card.text = UI<TMPro.TextMeshProUGUI>();
+            locked = new GameObject("L3 card").AddComponent<Button>().gameObject.AddComponent<LevelCard>();
+            locked.currentAdventure = adv;
+            locked.level = Stage("L3", 0, false);
+            locked.stars = new List<GameObject> { new GameObject("star") };
+            go = new GameObject("go").AddComponent<Button>().gameObject.AddComponent<GoToFirstIncomplete>();
+            go.adventure = adv;
+        }
+        Host.Step();
+        Assert.Equal("1/3", card.text.text);
+        Assert.False(locked.GetComponent<Button>().interactable);
+        Assert.False(locked.stars[0].activeSelf);
+
+        Click(card);
+        Assert.Same(adv, VaultManager.Instance.adventure);
+        Click(go);
+        Host.Run(3f);
+        Assert.True(loaded);
+        Assert.Equal("L2", VaultManager.Instance.levelInPlay);
+    }
+
+    [Fact]
+    public void J26_LevelPopupShowsTheSelectedLevelAndItsRequirement()
+    {
+        Fresh();
+        SelectLevel.adv = World();
+        SelectLevel.SelectedLevel = "L2";
+        SelectLevel.levelScene = new LevelScene();
+        foreach (var goal in new[] { StarRequrementManager.Reqirement.money, StarRequrementManager.Reqirement.time })
+        {
+            var req = new StarRequrementManager.ReqData();
+            req.type = goal;
+            req.value = goal == StarRequrementManager.Reqirement.time ? 60 : 300;
+            SelectLevel.levelScene.requirements.Add(req);
+        }
+        CountStars.autoLoadPopup = true;
+        bool loaded = false;
+        Host.RegisterScene("L2", () => loaded = true);
+        LevelPopupCheck check;
+        LevelPopupInformation info;
+        Canvas canvas;
+        using (Host.Loading())
+        {
+            canvas = UI<Canvas>("canvas");
+            check = UI<LevelPopupCheck>("check");
+            check.title = UI<Text>();
+            info = UI<LevelPopupInformation>("info");
+            info.requirement = StarRequrementManager.Reqirement.time;
+            var auto = UI<AutoLoadPopup>("auto");
+            auto.popup = UI<PopupOpener>("opener");
+            auto.popup.popupPrefab = new GameObject("level popup");
+        }
+        Host.Run(0.6f);
+        Assert.Equal("Level 2", check.title.text);
+        Assert.Equal("L2", VaultManager.Instance.levelInPlay);
+        Assert.False(CountStars.autoLoadPopup);
+        Assert.Equal(1, canvas.transform.childCount);
+        info.Check();
+        Assert.Equal("60", LevelPopupInformation.ammount);
+
+        check.LoadScene();
+        Host.Run(3f);
+        Assert.True(loaded);
+    }
+
+    [Fact]
+    public void J24_ACompletedCoinPackFillsTheVaultAndAFailureGivesItsReason()
+    {
+        Fresh();
+        new IAPInitialize();
+        MyIAPManager iap;
+        Canvas canvas;
+        using (Host.Loading())
+        {
+            canvas = UI<Canvas>("canvas");
+            iap = UI<MyIAPManager>("iap");
+            iap.success = UI<PopupOpener>("success opener");
+            iap.success.popupPrefab = new GameObject("success popup");
+            iap.fail = UI<PopupOpener>("fail opener");
+            iap.fail.popupPrefab = new GameObject("fail popup");
+        }
+        Host.Step();
+        iap.OnPurchaseComplete(new UnityEngine.Purchasing.Product(new UnityEngine.Purchasing.ProductDefinition("com.stranger.starter")));
+        Assert.Equal(10000, VaultManager.Instance.resources.money);
+        Assert.Equal(1, canvas.transform.childCount);
+
+        iap.OnPurchaseFailed(null, UnityEngine.Purchasing.PurchaseFailureReason.PaymentDeclined);
+        IAPFailReason reason;
+        using (Host.Loading())
+        {
+            reason = UI<IAPFailReason>("reason");
+            reason.reason = UI<Text>();
+        }
+        Host.Step();
+        Assert.Equal("There was a problem with the payment. Declined.", reason.reason.text);
+        Assert.Equal(2, canvas.transform.childCount);
+    }
+
+    [Fact]
+    public void UnlockRoundTripsAndABackupNeverLocksAnOwnedItem()
+    {
+        Fresh();
+        var hat = Gatcha("hat");
+        hat.Initialize();
+        Assert.False(hat._ulock.GetData().purchased);
+        var owned = new UnlockableData();
+        owned.purchased = true;
+        hat._ulock.SetData(owned);
+        hat._ulock.SetData(new UnlockableData());
+
+        var again = Gatcha("hat");
+        again.Initialize();
+        Assert.True(again._ulock.GetData().purchased);
+        Assert.Equal(hat._ulock.FileId(), again._ulock.FileId());
+        var scarf = Gatcha("scarf");
+        scarf.Initialize();
+        Assert.NotEqual(hat._ulock.FileId(), scarf._ulock.FileId());
+        Assert.False(scarf._ulock.purchased);
+    }
+
+    [Fact]
+    public void J25_BackupOfUnlocksAndVaultIsRestoredAfterLocalDataIsLost()
+    {
+        string path = Fresh();
+        ES2Web.ServerFolder = Path.Combine(path, "server");
+        try
+        {
+            var hat = Gatcha("hat");
+            var scarf = Gatcha("scarf");
+            hat.Initialize();
+            hat.PurchaseForZero();
+            SavePurchasedItems saver = null;
+            System.Action scene = () =>
+            {
+                UI<RemoteManager>("remote");
+                UI<VaultManager>("vault");
+                saver = UI<SavePurchasedItems>("saver");
+                saver.purchasedItems = AllOf(hat, scarf);
+                saver.restoreDone = new UnityEvent();
+            };
+            using (Host.Loading()) scene();
+            Host.Step();
+            AddMoney(50);
+            saver.Save();
+            Host.Run(0.2f);
+            string remoteId = RemoteManager.Instance._remoteId;
+            Assert.Equal(PasswordsAndHashing.sha256_hash(SystemInfo.deviceUniqueIdentifier), remoteId);
+            Assert.True(File.Exists(Path.Combine(ES2Web.ServerFolder, remoteId + "unlock_hat")));
+
+            File.Delete(Path.Combine(path, "unlock_hat"));
+            File.Delete(Path.Combine(path, "vault"));
+            Fresh(path);
+            using (Host.Loading()) scene();
+            int done = 0;
+            saver.restoreDone.AddListener(() => done++);
+            Host.Step();
+            saver.Restore();
+            Host.Run(0.5f);
+            Assert.Equal(1, done);
+            var hatHere = Gatcha("hat");
+            hatHere.Initialize();
+            Assert.True(hatHere._ulock.purchased);
+            Assert.Equal(50, VaultManager.Instance.resources.money);
+        }
+        finally
+        {
+            ES2Web.ServerFolder = null;
+        }
+    }
+}

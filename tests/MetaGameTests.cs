@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using dalritec;
+using MoreMountains.Tools;
 using Ricimi;
 using UniRx;
 using UnityEngine;
@@ -408,6 +409,31 @@ public class MetaGameTests
         Assert.Same(zone.levels[1], options.level);
         Assert.Equal("A2", options.lvlSaveId);
         Assert.Equal(2, options.LvlNum);
+
+        var ground = new SpawnRatio();
+        ground.weight = 3;
+        ground.prefab = new GameObject("ground");
+        zone.levels[1].groundPrefabs = new List<SpawnRatio> { ground };
+        zone.levels[1].secondSpawnPrefabs = new List<SpawnRatio> { new SpawnRatio() };
+        bool background = false;
+        MultipleObjectPooler first = null, sub = null;
+        Host.RegisterScene("desert", () => background = true);
+        Host.RegisterScene("run", () =>
+        {
+            var start = UI<OptionsAtStart>("start");
+            first = UI<MultipleObjectPooler>("spawner");
+            first.gameObject.SetActive(false);
+            sub = UI<MultipleObjectPooler>("sub spawner");
+            start.spawners = new List<GameObject> { first.gameObject };
+            start.subSpawner = sub;
+        });
+        UnityEngine.SceneManagement.SceneManager.LoadScene("run");
+        Host.Step();
+        Assert.True(background);
+        Assert.True(first.gameObject.activeSelf);
+        Assert.Same(ground.prefab, Assert.Single(first.Pool).GameObjectToPool);
+        Assert.Equal(3, first.Pool[0].PoolSize);
+        Assert.Null(Assert.Single(sub.Pool).GameObjectToPool);
     }
 
     [Fact]
@@ -533,6 +559,74 @@ public class MetaGameTests
         var scarfAgain = Gatcha("scarf");
         scarfAgain.Initialize();
         Assert.True(scarfAgain._ulock.purchased);
+    }
+
+    [Fact]
+    public void J23_ItemStateEventsPopupCharacterChoiceAndCoinPurchase()
+    {
+        Fresh();
+        var hat = Gatcha("hat");
+        hat.Initialize();
+        hat.PurchaseForZero();
+        var scarf = Gatcha("scarf");
+        var hero = new GameObject("hero");
+        hero.SetActive(false);
+        var character = ScriptableObject.CreateInstance<CharacterItem>();
+        character.charRef = hero.AddComponent<MoreMountains.CorgiEngine.Character>();
+        character.icon = new Sprite();
+        var log = new List<string>();
+        UpdateItem row;
+        SelectItems select;
+        PurchaseWithCoins buy;
+        using (Host.Loading())
+        {
+            row = UI<UpdateItem>("row");
+            row.gameObject.AddComponent<PopupOpener>();
+            row._item = scarf;
+            row.icon = UI<Image>();
+            row._lock = new GameObject("lock");
+            foreach (var item in new[] { hat, scarf })
+            {
+                var state = UI<ActionOnItemState>(item.name + " state");
+                state.itemToCheck = item;
+                state.enabledEvt = new UnityEvent();
+                state.disabledEvt = new UnityEvent();
+                state.enabledEvt.AddListener(() => log.Add(item.name + " owned"));
+                state.disabledEvt.AddListener(() => log.Add(item.name + " locked"));
+            }
+            select = UI<SelectItems>("select");
+            select.character = character;
+            select.img = UI<Image>();
+            buy = UI<PurchaseWithCoins>("buy");
+            buy.cost = 5;
+            buy.PurchaseSuccess = new UnityEvent();
+            buy.PurchaseFailed = new UnityEvent();
+            buy.PurchaseSuccess.AddListener(() => log.Add("bought"));
+            buy.PurchaseFailed.AddListener(() => log.Add("refused"));
+        }
+        Host.Step();
+        row.Selected();
+        GatchaPopupReplace popup;
+        using (Host.Loading())
+        {
+            popup = UI<GatchaPopupReplace>("popup");
+            popup.title = UI<Text>();
+            popup.desc = UI<Text>();
+            popup.icon = UI<Image>();
+        }
+        Host.Step();
+        Assert.Equal("scarf", popup.title.text);
+        Assert.Same(scarf.icon, popup.icon.sprite);
+
+        select.Select();
+        Assert.Same(character.charRef, MoreMountains.CorgiEngine.LevelManager.playerCharacter);
+        Assert.Same(character.icon, select.img.sprite);
+        MoreMountains.CorgiEngine.LevelManager.playerCharacter = null;
+
+        buy.Purchase();
+        AddMoney(5);
+        buy.Purchase();
+        Assert.Equal(new[] { "hat owned", "scarf locked", "refused", "bought" }, log);
     }
 
     static zendator.Level Stage(string name, int stars, bool open)

@@ -13,6 +13,7 @@ public class NextScene : MonoBehaviour {
 
 	public void Load () {
 		PlayerVault.Instance.UseItems();
+		SceneManager.LoadScene(sceneToLoad);
 	}
 	
 }

@@ -9,6 +9,9 @@ namespace zendator {
     public class Adventure : ScriptableObject {
         public List<Level> levels = new List<Level>();
 
+        /// <summary>
+        /// Pulls the player's remote backup into the vault.
+        /// </summary>
         public void DLCheck() {
             VaultManager.Instance.DLCheck();
         }

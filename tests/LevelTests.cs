@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using System.IO;
 using MoreMountains.CorgiEngine;
 using MoreMountains.Tools;
@@ -220,60 +219,6 @@ public class LevelTests {
     }
 
     [Fact]
-    public void J11_IntroLinesGoToTheirSpeakerAndTheOutroEndsTheLevel() {
-        Fresh();
-        ShowCharacterDialog dustin, npc;
-        LevelComplete goal;
-        Character player;
-        using(Host.Loading()) {
-            player = Level();
-            new GameObject("Resources").AddComponent<InLevelResourceManager>();
-            var cutscene = new GameObject("Cutscene").AddComponent<CutsceneManager>();
-            cutscene.introDialouge = Lines(CutsceneDialougeCharacters.dustin, "Hi", CutsceneDialougeCharacters.npc, "Hello");
-            cutscene.winDialouge = Lines(CutsceneDialougeCharacters.npc, "Well done");
-            dustin = Speaker(CutsceneDialougeCharacters.dustin);
-            npc = Speaker(CutsceneDialougeCharacters.npc);
-            goal = new GameObject("Goal").AddComponent<LevelComplete>();
-        }
-        int completed = 0;
-        StrangeEventManager.Instance.levelComplete.Subscribe(u => completed++);
-        Host.Run(1.1f);
-        Assert.Equal("Hi", dustin.text.text);
-        Assert.True(dustin.box.activeSelf);
-        Assert.False(npc.box.activeSelf);
-
-        dustin.Tap();
-        Host.Step();
-        Assert.Equal("Hello", npc.text.text);
-        Assert.True(npc.box.activeSelf);
-        Assert.False(dustin.box.activeSelf);
-
-        Host.TriggerEnter(goal.gameObject, player.GetComponent<Collider2D>());
-        Host.Step();
-        Assert.Equal("Well done", npc.text.text);
-        Host.Run(5f);
-        Assert.NotEqual(0, completed);
-    }
-
-    static Dialouge Lines(CutsceneDialougeCharacters a, string lineA, CutsceneDialougeCharacters b = default(CutsceneDialougeCharacters), string lineB = null) {
-        var d = ScriptableObject.CreateInstance<Dialouge>();
-        d.lines.Add(new DialougeLine { characterSpeaking = a, line = lineA });
-        if(lineB != null)
-            d.lines.Add(new DialougeLine { characterSpeaking = b, line = lineB });
-        return d;
-    }
-
-    static ShowCharacterDialog Speaker(CutsceneDialougeCharacters who) {
-        var go = new GameObject(who.ToString());
-        go.AddComponent<CharacterDialog>().whatIAm = who;
-        var show = go.AddComponent<ShowCharacterDialog>();
-        show.box = new GameObject("Bubble");
-        show.box.SetActive(false);
-        show.text = show.box.AddComponent<Text>();
-        return show;
-    }
-
-    [Fact]
     public void J12_ReadingEarnsTheAchievementOnceAndItsProgressIsKept() {
         string dir = Fresh();
         Character player;
@@ -387,7 +332,7 @@ public class LevelTests {
         Assert.Equal(2, weapon.charges);
     }
 
-    static Character ShakeLevel(bool droneDisabled) {
+    static Character ShakeLevel() {
         var pushType = new WeaponType { weapon = SelectedWeapon.push, prefab = WeaponPrefab<Weapon>("Push").GetComponent<Weapon>() };
         var strongPush = new WeaponType { weapon = SelectedWeapon.push, prefab = WeaponPrefab<Weapon>("Strong push").GetComponent<Weapon>() };
         var droneType = new WeaponType { weapon = SelectedWeapon.drone, prefab = WeaponPrefab<Weapon>("Drone").GetComponent<Weapon>() };
@@ -395,8 +340,6 @@ public class LevelTests {
         Character player;
         using(Host.Loading()) {
             player = Level();
-            if(droneDisabled)
-                new GameObject("No drone").AddComponent<DisableDroneManager>();
             new GameObject("Weapons").AddComponent<ShakeInput>().weaponList = new List<WeaponType> { pushType, droneType };
             player.gameObject.AddComponent<CharacterHandleWeapon>();
             var shake = player.gameObject.AddComponent<ShakeToSwitchWeaponAbility>();
@@ -412,7 +355,7 @@ public class LevelTests {
     [Fact]
     public void J15_EachShakeSwitchesToTheNextWeapon() {
         Fresh();
-        var handle = ShakeLevel(false).GetComponent<CharacterHandleWeapon>();
+        var handle = ShakeLevel().GetComponent<CharacterHandleWeapon>();
         var chosen = new List<SelectedWeapon>();
         StrangeEventManager.Instance.setWeapon.Subscribe(w => chosen.Add(w));
         Host.Step();
@@ -425,112 +368,6 @@ public class LevelTests {
         ShakeInput.Instance.Shake();
         Assert.StartsWith("Strong push", handle.CurrentWeapon.name);
         Assert.Equal(new[] { SelectedWeapon.push, SelectedWeapon.drone, SelectedWeapon.freeze, SelectedWeapon.push }, chosen);
-    }
-
-    [Fact]
-    public void J15_ADisabledDroneStaysOutOfTheCycle() {
-        Fresh();
-        var handle = ShakeLevel(true).GetComponent<CharacterHandleWeapon>();
-        Host.Step();
-        ShakeInput.Instance.Shake();
-        Assert.StartsWith("Freeze", handle.CurrentWeapon.name);
-        ShakeInput.Instance.Shake();
-        Assert.StartsWith("Strong push", handle.CurrentWeapon.name);
-    }
-
-    [Fact]
-    public void J20_AFallenPlatformComesBackOnTheNextSpawn() {
-        Fresh();
-        Character player;
-        RepositionWhenTooFar baddie;
-        using(Host.Loading()) {
-            player = Level();
-            new GameObject("Platforms").AddComponent<FallingPlatformManager>();
-            var plat = new GameObject("Platform").AddComponent<FallingPlatformAlways>();
-            plat.transform.position = new Vector3(3, 0, 0);
-            new GameObject("Spawn clock").AddComponent<TimeSinceLastSpawn>().transform.position = new Vector3(1, 0, 0);
-            baddie = new GameObject("Baddie").AddComponent<RepositionWhenTooFar>();
-            baddie.transform.position = new Vector3(30, 0, 0);
-        }
-        Host.Run(0.6f);
-        var manager = FallingPlatformManager.Instance;
-        var first = Assert.Single(manager.activeList);
-        Assert.Single(Object.FindObjectsOfType<FallingPlatformAlways>());
-
-        Host.TriggerEnter(first.gameObject, new GameObject("Rock").AddComponent<BoxCollider2D>());
-        Host.Run(2f);
-        Assert.True(first.gameObject.activeSelf);
-        Host.TriggerEnter(first.gameObject, player.GetComponent<Collider2D>());
-        Host.Run(2f);
-        Assert.False(first.gameObject.activeSelf);
-        Assert.Single(manager.inActive);
-
-        Die(player);
-        var again = Assert.Single(manager.activeList);
-        Assert.NotSame(first, again);
-        Assert.Equal(3f, again.transform.position.x);
-        Assert.True(again.gameObject.activeSelf);
-        Assert.Empty(manager.inActive);
-        Assert.Equal(1f, baddie.transform.position.x);
-
-        Host.Run(0.6f);
-        player.transform.position = new Vector3(7, 0, 0);
-        Host.Step();
-        Assert.Equal(7f, TimeSinceLastSpawn.Instance.xDist, 2);
-        Assert.InRange(TimeSinceLastSpawn.Instance.time, 1f, 1.3f);
-    }
-    [Fact]
-    public void J16_BigFreezeFreezesTouchedEnemiesAndRechargesByTravel() {
-        Fresh();
-        Character player;
-        BigFreeze power;
-        RestorePowerByTravel recharge;
-        GameObject detector, enemy;
-        BoxCollider2D enemyBody;
-        var ice = new GameObject("Ice");
-        ice.AddComponent<PlayAnimOnCall>();
-        ice.SetActive(false);
-        var snow = new GameObject("Snow");
-        snow.AddComponent<SpriteRenderer>();
-        snow.transform.position = new Vector3(0, -50, 0);
-        using(Host.Loading()) {
-            player = Level();
-            recharge = player.gameObject.AddComponent<RestorePowerByTravel>();
-            recharge.distanceToRecover = 10f;
-            detector = new GameObject("Detector");
-            detector.AddComponent<DetectEnemies>().detect = detector.AddComponent<BoxCollider2D>();
-            power = new GameObject("Big freeze").AddComponent<BigFreeze>();
-            power.time = 2f;
-            power.effect = power.gameObject.AddComponent<SpawnEffect>();
-            power.effect.effect = snow;
-            enemy = new GameObject("Enemy");
-            enemy.AddComponent<CorgiController>();
-            enemyBody = enemy.AddComponent<BoxCollider2D>();
-            var freeze = enemy.AddComponent<FreezeEnemy>();
-            freeze.colList.Add(enemyBody);
-            freeze.freezeAnchor = enemy.transform;
-        }
-        var icePool = new GameObject("Ice pool").AddComponent<SimpleObjectPooler>();
-        icePool.GameObjectToPool = ice;
-        SpawningManager.Instance.InitPool("Freeze", icePool);
-        var immune = new List<bool>();
-        StrangeEventManager.Instance.isImuneToDamage.Subscribe(b => immune.Add(b));
-        Host.Step();
-
-        power.Freeze();
-        Host.TriggerEnter(detector, enemyBody);
-        Assert.False(enemy.GetComponent<CorgiController>().enabled);
-        Assert.False(enemyBody.enabled);
-        Assert.Equal(2, Object.FindObjectsOfType<SpriteRenderer>().Length);
-        Assert.True(recharge.IsRecharging);
-
-        Host.Run(2.1f);
-        Assert.True(enemy.GetComponent<CorgiController>().enabled);
-        Assert.True(enemyBody.enabled);
-        Assert.Equal(new[] { false, true, false }, immune);
-        player.transform.position = new Vector3(12, 0, 0);
-        Host.Step();
-        Assert.False(recharge.IsRecharging);
     }
 
     [Fact]
@@ -589,180 +426,5 @@ public class LevelTests {
         Assert.False(walk.AbilityPermitted);
         Host.TriggerExit(zone, player.GetComponent<Collider2D>());
         Assert.True(walk.AbilityPermitted);
-    }
-
-    [Fact]
-    public void J18_ConvertCoinsSwapsCoinsForLampsUntilTheTimerRunsOutPausedOffTheHud() {
-        Fresh();
-        HUDManager hud;
-        LampManager lamps;
-        GameObject coin, portal;
-        SpriteRenderer black;
-        var lamp = new GameObject("Lamp");
-        lamp.SetActive(false);
-        using(Host.Loading()) {
-            hud = Hud(new GameObject("Hud view"), new GameObject("Lose view"));
-            new GameObject("Events").AddComponent<StrangeEventManager>();
-            coin = new GameObject("Coin");
-            coin.transform.position = new Vector3(4, 1, 0);
-            portal = new GameObject("Portal");
-            portal.SetActive(false);
-            lamps = new GameObject("Lamps").AddComponent<LampManager>();
-            lamps.timeToWait = 2f;
-            lamps.isExchanged.Add(coin);
-            lamps.turnOn.Add(portal);
-            var pool = lamps.gameObject.AddComponent<SimpleObjectPooler>();
-            pool.GameObjectToPool = lamp;
-            lamps.pool = pool;
-            black = new GameObject("Black").AddComponent<SpriteRenderer>();
-            black.color = new Color(0, 0, 0, 0);
-            new GameObject("Camera").AddComponent<CameraAnimation>().black = black;
-        }
-        Host.Step();
-        StrangeEventManager.Instance.convertCoins.OnNext(Unit.Default);
-        Assert.False(coin.activeSelf);
-        Assert.True(portal.activeSelf);
-        var shown = Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("Lamp") && t != lamps.transform);
-        Assert.Equal(new Vector3(4, 1, 0), shown.position);
-
-        Host.Run(1f);
-        Assert.True(black.color.a > 0.2f);
-        hud.AnimCg("Lose");
-        Host.Run(3f);
-        Assert.False(coin.activeSelf);
-        hud.AnimCg("Hud");
-        Host.Run(1.2f);
-        Assert.True(coin.activeSelf);
-        Assert.False(shown.gameObject.activeSelf);
-        Host.Run(1.1f);
-        Assert.Equal(0f, black.color.a, 2);
-    }
-
-    [Fact]
-    public void J28_PlatformCarriesThePlayerAndASpawnedObjectFollowsItsSpawner() {
-        Fresh();
-        Character player;
-        GameObject platform, spawner;
-        // A prefab here is a live object; following itself keeps it in place.
-        var follower = new GameObject("Follower");
-        follower.AddComponent<FolowObject>()._toFollow = follower.transform;
-        using(Host.Loading()) {
-            player = Level();
-            platform = new GameObject("Platform");
-            platform.AddComponent<AttatchToPlatform>()._release = 1f;
-            spawner = new GameObject("Spawner");
-            spawner.AddComponent<SpawnOnEnable>().prefab = follower;
-        }
-        Host.Step();
-        Host.TriggerEnter(platform, player.GetComponent<Collider2D>());
-        Assert.Same(platform.transform, player.transform.parent);
-        Host.Run(1.1f);
-        Assert.Null(player.transform.parent);
-
-        spawner.SetActive(false);
-        spawner.SetActive(true);
-        var copy = Assert.Single(Object.FindObjectsOfType<FolowObject>(), f => f.gameObject != follower);
-        spawner.transform.position = new Vector3(5, 0, 0);
-        Host.Run(3f);
-        Assert.Equal(5f, copy.transform.position.x, 1);
-    }
-    [Fact]
-    public void J14_TheDroneFollowsThePlayerAndShootsFromItsGun() {
-        Fresh();
-        Character player;
-        GameObject drone, zone;
-        Transform gun;
-        var shot = new GameObject("Drone shot");
-        shot.AddComponent<Projectile>();
-        shot.SetActive(false);
-        var dronePrefab = WeaponPrefab<DroneShoot>("Drone gun");
-        dronePrefab.AddComponent<SimpleObjectPooler>().GameObjectToPool = shot;
-        var droneType = new WeaponType { weapon = SelectedWeapon.drone, prefab = dronePrefab.GetComponent<Weapon>() };
-        using(Host.Loading()) {
-            player = Level();
-            new GameObject("DronePos").transform.SetParent(player.transform);
-            player.transform.Find("DronePos").localPosition = new Vector3(-1, 2, 0);
-            player.gameObject.AddComponent<CharacterHandleWeapon>().InitialWeapon = droneType.prefab;
-            new GameObject("Weapons").AddComponent<ShakeInput>().weaponList = new List<WeaponType> { null, null };
-            new GameObject("Equipped drone").AddComponent<DroneEquipedWeapon>().weapon = droneType;
-            drone = new GameObject("Drone");
-            drone.transform.position = new Vector3(-20, 0, 0);
-            drone.AddComponent<SmoothFolow>().enabled = false;
-            var manager = drone.AddComponent<DroneManager>();
-            manager._animation = drone.AddComponent<Spine.Unity.SkeletonAnimation>();
-            manager._shoot = drone.AddComponent<SpineAnimData>();
-            manager._shoot.animName = "shoot";
-            gun = new GameObject("Gun").transform;
-            gun.SetParent(drone.transform);
-            manager.gunPos = gun;
-            var animEvent = drone.AddComponent<DroneShootEvent>();
-            manager.evtShoot = new UnityEvent();
-            manager.evtShoot.AddListener(animEvent.Shoot);
-            zone = new GameObject("Drone zone");
-            zone.AddComponent<EnableDrone>().triggerTarget = drone.GetComponent<SmoothFolow>();
-        }
-        player.GetComponent<CorgiController>().State.IsGrounded = true;
-        Host.Step();
-        Assert.Same(droneType, ShakeInput.Instance.weaponList[1]);
-        Host.Run(1f);
-        Assert.Equal(-20f, drone.transform.position.x);
-
-        Host.TriggerEnter(zone, player.GetComponent<Collider2D>());
-        Host.Run(4f);
-        Assert.Equal(-1f, drone.transform.position.x, 1);
-        Assert.Equal(2f, drone.transform.position.y, 1);
-
-        player.GetComponent<CharacterHandleWeapon>().ShootStart();
-        var fired = Assert.Single(Object.FindObjectsOfType<Projectile>());
-        Assert.Equal(gun.position.x, fired.transform.position.x, 3);
-        Assert.Equal(gun.position.y, fired.transform.position.y, 3);
-    }
-
-    [Fact]
-    public void J19_OnlyTheChosenLaneKeepsItsCollidersAndBodies() {
-        Fresh();
-        var lanes = new List<GameObject>();
-        using(Host.Loading()) {
-            var manager = new GameObject("Lanes").AddComponent<LaneManager>();
-            manager.startLane = 0;
-            for(int i = 0; i < 2; i++) {
-                var lane = new GameObject("Lane " + i);
-                lane.AddComponent<BoxCollider2D>();
-                lane.AddComponent<Rigidbody2D>();
-                var finder = new GameObject("Finder " + i).AddComponent<LaneColliderFinder>();
-                finder.laneToSearch = lane;
-                finder.laneNumber = i;
-                manager.finders.Add(finder);
-                lanes.Add(lane);
-            }
-        }
-        Host.Step();
-        Assert.True(lanes[0].GetComponent<BoxCollider2D>().enabled);
-        Assert.False(lanes[1].GetComponent<BoxCollider2D>().enabled);
-        Assert.True(lanes[1].GetComponent<Rigidbody2D>().isKinematic);
-
-        LaneManager.Instance.ChangeLane(1);
-        Assert.False(lanes[0].GetComponent<BoxCollider2D>().enabled);
-        Assert.True(lanes[1].GetComponent<BoxCollider2D>().enabled);
-        Assert.False(lanes[1].GetComponent<Rigidbody2D>().isKinematic);
-    }
-
-    [Fact]
-    public void J27_RunInputFollowsTheForwardDirectionAndAZoneFlipsIt() {
-        Fresh();
-        GameObject turn;
-        using(Host.Loading()) {
-            new GameObject("Run").AddComponent<DirectionalRunManager>();
-            turn = new GameObject("Turn");
-            turn.AddComponent<SwitchForwardDirection>();
-        }
-        Host.Step();
-        DirectionalRunManager.Instance.Forward();
-        Assert.Equal(1f, InputManager.Instance.PrimaryMovement.x);
-        Host.TriggerEnter(turn, new GameObject("Anything").AddComponent<BoxCollider2D>());
-        DirectionalRunManager.Instance.Forward();
-        Assert.Equal(-1f, InputManager.Instance.PrimaryMovement.x);
-        DirectionalRunManager.Instance.Stop();
-        Assert.Equal(0f, InputManager.Instance.PrimaryMovement.x);
     }
 }

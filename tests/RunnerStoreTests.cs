@@ -224,22 +224,6 @@ public class RunnerStoreTests : IDisposable
         Assert.Equal(Color.green, tints[0].color);
     }
 
-    // NEEDS: InventoryDragMe.cs:44 `token.Remove();` -> `if (token != null) token.Remove();` — a row built after its
-    // item was equipped has no token, so dragging it (refused in OnBeginDrag) throws NullReferenceException in OnEndDrag.
-    // [Fact]
-    internal void J4_AnEquippedItemsRowRebuiltByAViewChangeRefusesTheDrag()
-    {
-        Catalogue(Comp<PwrCart>("cart"));
-        var vault = PlayerVault.Instance;
-        vault.AddItemToInventory("cart");
-        InventoryScene();
-        Host.Drag(Rows()[0].gameObject, slot.gameObject);
-        menu.AnimCg("shop");
-        Host.Step();
-        var row = Assert.Single(Rows());
-        Host.Drag(row.gameObject, new GameObject("nowhere"));
-        Assert.True(vault.GetItem(row.uid).inUse.GetValue());
-    }
     static void Equip(params string[] names)
     {
         var vault = PlayerVault.Instance;

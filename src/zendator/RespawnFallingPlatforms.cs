@@ -6,8 +6,8 @@ using UniRx;
 namespace zendator
 {
 	/// <summary>
-	/// Records a falling platform's start position and fall delay in Start. The respawn handler
-	/// only checks for a missing platform.
+	/// Records a falling platform's start position and fall delay in Start, and restores both on
+	/// each respawn.
 	/// </summary>
 	public class RespawnFallingPlatforms : MonoBehaviour, Respawnable
 	{
@@ -28,6 +28,7 @@ namespace zendator
 			{
 				return;
 			}
+			CheckAndEnforce();
 		}
 
 		/// <summary>

@@ -90,7 +90,7 @@ namespace zendator
 
             // The drone is never taken out of the queue when drones are disabled, so it is skipped
             // here instead.
-            if (DisableDroneManager._disabled && chan == SelectedWeapon.drone)
+            if (DisableDroneManager._disabled && qShuffle.Peek() == SelectedWeapon.drone)
             {
                 chan = qShuffle.Dequeue();
                 qShuffle.Enqueue(chan);

@@ -89,7 +89,7 @@ public class AnimationMachineTests {
         Assert.IsType<WaitForLook>(vm.Overlay);
         vm.ExecutePreHappy();
         Assert.IsType<WaitForLook>(vm.Overlay);
-        vm.OverlayProperty.OverlayTime.OnNext(true);
+        vm.ExecuteOverlayTimeElapsed();
         Assert.IsType<PlayAnimation>(vm.Overlay);
         vm.ExecuteOverlayTimeElapsed();
         Assert.IsType<WaitForTrigger>(vm.Overlay);

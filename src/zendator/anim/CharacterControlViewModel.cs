@@ -520,6 +520,8 @@ namespace zendator.anim
             cancelOverlay.Subscribe((_) => this.OverlayProperty.Cancel.OnNext(true));
             UniRx.IObservable<OverlayTimeElapsedCommand> overlayTimeElapsed = this.OverlayTimeElapsed;
             overlayTimeElapsed.Subscribe((_) => this.OverlayProperty.AnimationExecuted.OnNext(true));
+            // OverlayTimeElapsed pulses both overlay triggers: a wait state answers OverlayTime,
+            // PlayAnimation answers AnimationExecuted.
             overlayTimeElapsed.Subscribe((_) => this.OverlayProperty.OverlayTime.OnNext(true));
             UniRx.IObservable<GrippedRopeCommand> grippedRope = this.GrippedRope;
             grippedRope.Subscribe((_) => this.ControlProperty.Grip.OnNext(true));

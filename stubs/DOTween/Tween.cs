@@ -60,7 +60,6 @@ namespace DG.Tweening {
     }
 
     public sealed class Sequence : Tween {
-        internal Sequence() { }
         protected override void Begin() { }
         protected override void Apply(float t) { }
     }

@@ -14,7 +14,7 @@ namespace UnityEngine.Purchasing {
     }
 
     public class ConfigurationBuilder {
-        public bool useCloudCatalog { get; set; }
+        public bool useCloudCatalog;
 
         public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) {
             return new ConfigurationBuilder();
@@ -53,14 +53,12 @@ namespace UnityEngine.Purchasing {
     }
 
     public class PurchaseEventArgs {
-        public Product purchasedProduct { get; private set; }
-
-        public PurchaseEventArgs(Product purchasedProduct) { this.purchasedProduct = purchasedProduct; }
+        public PurchaseEventArgs(Product purchasedProduct) { }
     }
 
     public enum PurchaseProcessingResult { Complete }
 
-    public enum InitializationFailureReason { PurchasingUnavailable }
+    public enum InitializationFailureReason { }
 
     public enum PurchaseFailureReason {
         PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid,

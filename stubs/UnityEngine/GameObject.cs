@@ -59,10 +59,9 @@ namespace UnityEngine {
         internal Component GetComponent(Type type) => Live.FirstOrDefault(type.IsInstanceOfType);
         public T GetComponent<T>() => Live.OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => Live.OfType<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
-            transform.Subtree().Select(t => t.gameObject).Where(g => includeInactive || g.activeInHierarchy)
-                .SelectMany(g => g.GetComponents<T>()).ToArray();
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
+        public T[] GetComponentsInChildren<T>() =>
+            transform.Subtree().Select(t => t.gameObject).Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
 
         internal void SendMessage(string methodName, object value, SendMessageOptions options) {
             bool found = false;
@@ -86,8 +85,8 @@ namespace UnityEngine {
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             gameObject.SendMessage(methodName, value, options);
     }

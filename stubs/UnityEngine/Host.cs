@@ -42,7 +42,6 @@ namespace UnityEngine {
             Engine.invokes.Clear();
             Engine.coroutines.Clear();
             Engine.destroyQueue.Clear();
-            Engine.pending.Clear();
             Engine.asyncOps.Clear();
             Engine.sceneQueue.Clear();
             Engine.inStep = false;

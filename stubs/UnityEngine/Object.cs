@@ -1,7 +1,6 @@
 // Stand-in for Unity's engine (UnityEngine): Object (names, ids, destroy, instantiate, find),
 // ScriptableObject, Resources, assets (Sprite, AudioClip), Debug and the inspector attributes.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {

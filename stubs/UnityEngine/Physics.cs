@@ -35,13 +35,8 @@ namespace UnityEngine {
     }
 
     public static class Physics2D {
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = -1) =>
-            Object.FindObjectsOfType<Collider2D>()
-                .Where(c => (layerMask & (1 << c.gameObject.layer)) != 0 && Vector2.Distance(c.transform.position, point) <= radius)
-                .ToArray();
-
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = -1) =>
-            default(RaycastHit2D);
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) =>
+            Object.FindObjectsOfType<Collider2D>().Where(c => Vector2.Distance(c.transform.position, point) <= radius).ToArray();
     }
 
     public class Animator : Behaviour {
@@ -50,20 +45,18 @@ namespace UnityEngine {
     }
 
     public class Renderer : Component {
-        public bool enabled = true;
         public int sortingLayerID;
         public int sortingOrder;
     }
 
     public sealed class SpriteRenderer : Renderer {
         public Color color = Color.white;
-        public Sprite sprite;
     }
 
     public sealed class MeshRenderer : Renderer { }
 
     public static class Gizmos {
-        public static Color color { get; set; } = Color.white;
+        public static Color color;
         public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 }

@@ -38,7 +38,6 @@ namespace UnityEngine {
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value.x, value.y, value.z); }
         public Vector3 lossyScale => _parent == null ? localScl : Vector3.Scale(_parent.lossyScale, localScl);
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
 
         internal Vector3 TransformPoint(Vector3 p) {

@@ -14,7 +14,6 @@ namespace uFrame.MVVM {
 
         public ViewModel Create(string identifier) {
             var viewModel = CreateEmpty();
-            viewModel.Identifier = identifier;
             Initialize(viewModel);
             return viewModel;
         }

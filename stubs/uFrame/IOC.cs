@@ -74,9 +74,7 @@ namespace uFrame.IOC {
         public ViewModel CreateViewModel(Type viewModelType, string identifier) {
             Controller controller;
             if (controllersByViewModel.TryGetValue(viewModelType, out controller)) return controller.Create(identifier);
-            var viewModel = (ViewModel)Activator.CreateInstance(viewModelType, new object[] { null });
-            viewModel.Identifier = identifier;
-            return viewModel;
+            return (ViewModel)Activator.CreateInstance(viewModelType, new object[] { null });
         }
 
         // After a loader's Load: controllers get the instances registered after them, then Setup.

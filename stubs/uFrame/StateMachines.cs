@@ -45,25 +45,17 @@ namespace uFrame.MVVM.StateMachines {
     }
 
     public class StateTransition {
-        public StateTransition(string name, State from, State to) {
-            Name = name;
-            From = from;
-            To = to;
-        }
+        public StateTransition(string name, State from, State to) { To = to; }
 
-        public string Name { get; private set; }
-        public State From { get; private set; }
         public State To { get; private set; }
     }
 
     public class StateMachineTrigger {
         public StateMachineTrigger(StateMachine stateMachine, string name) {
             StateMachine = stateMachine;
-            Name = name;
         }
 
         public StateMachine StateMachine { get; private set; }
-        public string Name { get; private set; }
 
         public void OnNext(bool value) {
             var current = StateMachine.Value;

@@ -16,12 +16,8 @@ namespace uFrame.MVVM.ViewModels {
         readonly List<IDisposable> disposables = new List<IDisposable>();
 
         protected ViewModel(IEventAggregator aggregator) {
-            Aggregator = aggregator;
             Bind();
         }
-
-        public IEventAggregator Aggregator { get; private set; }
-        public string Identifier { get; set; }
 
         public virtual void Bind() { }
         public virtual void Read(ISerializerStream stream) { }
@@ -103,30 +99,13 @@ namespace uFrame.MVVM.ViewModels {
     }
 
     public class ViewModelCommandInfo {
-        public ViewModelCommandInfo(string name, ISignal signal) {
-            Name = name;
-            Signal = signal;
-        }
+        public ViewModelCommandInfo(string name, ISignal signal) { }
 
-        public string Name { get; private set; }
-        public ISignal Signal { get; private set; }
         public Type ParameterType { get; set; }
     }
 
     public class ViewModelPropertyInfo {
-        public ViewModelPropertyInfo(IObservableProperty property, bool isElementProperty, bool isCollectionProperty, bool isEnum, bool isComputed = false) {
-            Property = property;
-            IsElementProperty = isElementProperty;
-            IsCollectionProperty = isCollectionProperty;
-            IsEnum = isEnum;
-            IsComputed = isComputed;
-        }
-
-        public IObservableProperty Property { get; private set; }
-        public bool IsElementProperty { get; private set; }
-        public bool IsCollectionProperty { get; private set; }
-        public bool IsEnum { get; private set; }
-        public bool IsComputed { get; private set; }
+        public ViewModelPropertyInfo(IObservableProperty property, bool isElementProperty, bool isCollectionProperty, bool isEnum, bool isComputed = false) { }
     }
 
     public interface IViewModelManager : IEnumerable<ViewModel> {

@@ -58,12 +58,10 @@ namespace uFrame.MVVM.Bindings {
 
 namespace uFrame.MVVM.Attributes {
     public class UFGroup : Attribute {
-        public UFGroup(string name) { Name = name; }
-        public string Name { get; private set; }
+        public UFGroup(string name) { }
     }
 
     public class UFToggleGroup : Attribute {
-        public UFToggleGroup(string name) { Name = name; }
-        public string Name { get; private set; }
+        public UFToggleGroup(string name) { }
     }
 }

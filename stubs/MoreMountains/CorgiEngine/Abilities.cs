@@ -127,7 +127,6 @@ namespace MoreMountains.CorgiEngine {
 
     public class CharacterHandleWeapon : CharacterAbility {
         public Weapon InitialWeapon;
-        public Transform WeaponAttachment;
 
         public Weapon CurrentWeapon { get; protected set; }
 
@@ -149,7 +148,7 @@ namespace MoreMountains.CorgiEngine {
             if (CurrentWeapon != null) Destroy(CurrentWeapon.gameObject);
             CurrentWeapon = null;
             if (newWeapon == null) return;
-            CurrentWeapon = Instantiate(newWeapon, WeaponAttachment != null ? WeaponAttachment : transform);
+            CurrentWeapon = Instantiate(newWeapon, transform);
             CurrentWeapon.transform.localPosition = Vector3.zero;
             CurrentWeapon.gameObject.SetActive(true);
             CurrentWeapon.Owner = GetComponent<Character>();

@@ -23,7 +23,7 @@ namespace MoreMountains.CorgiEngine {
             foreach (var a in abilities) if (a.enabled && a.Initialized) a.ProcessAbility();
         }
 
-        public void Flip(bool IgnoreFlipOnDirectionChange = false) {
+        public void Flip() {
             var s = transform.localScale;
             transform.localScale = new Vector3(-s.x, s.y, s.z);
             IsFacingRight = !IsFacingRight;

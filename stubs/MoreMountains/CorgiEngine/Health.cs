@@ -6,7 +6,6 @@ using UnityEngine;
 namespace MoreMountains.CorgiEngine {
     public class Health : MonoBehaviour {
         public int InitialHealth = 10;
-        public bool Invulnerable;
 
         public int CurrentHealth { get; protected set; }
 
@@ -26,7 +25,7 @@ namespace MoreMountains.CorgiEngine {
         }
 
         public virtual void Damage(int damage, GameObject instigator, float flickerDuration, float invincibilityDuration) {
-            if (!enabled || Invulnerable || CurrentHealth <= 0 || Time.time < _invincibleUntil) return;
+            if (!enabled || CurrentHealth <= 0 || Time.time < _invincibleUntil) return;
             CurrentHealth = Mathf.Max(0, CurrentHealth - damage);
             if (CurrentHealth <= 0) {
                 Kill();

@@ -7,9 +7,7 @@ namespace dalritec {
 	/// Marker item type with no behaviour of its own.
 	/// </summary>
 	public class BoostStealAmmount : MetaComponent {
-		public override void Use () {
-			Singleton<InfRunLevelDataManager>.Instance._meta.ModStealFromAuth.AddLens (new Lens<bool> (0, b => true));
-		}
+		public override void Use () {}
 	}
 
 }

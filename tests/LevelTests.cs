@@ -17,11 +17,6 @@ using zendator.upgrade;
 
 public class LevelTests {
     static string Fresh() {
-        // Host.Reset drops objects without OnDisable, which would leave them listening to engine
-        // events; unloading them first is what a scene change does.
-        foreach(var t in Object.FindObjectsOfType<Transform>())
-            Object.Destroy(t.gameObject);
-        Host.Step();
         Host.Reset();
         Host.PersistentDataPath = Directory.CreateTempSubdirectory("level-tests").FullName;
         return Host.PersistentDataPath;

@@ -17,10 +17,6 @@ using Who = zendator.CutsceneDialougeCharacters;
 
 public class LevelFlowTests {
     static void Fresh() {
-        // Unloading runs OnDisable, so old objects stop listening.
-        foreach(var t in Object.FindObjectsOfType<Transform>())
-            Object.Destroy(t.gameObject);
-        Host.Step();
         Host.Reset();
         LevelManager.playerCharacter = null;
         Host.PersistentDataPath = Directory.CreateTempSubdirectory("flow-tests").FullName;

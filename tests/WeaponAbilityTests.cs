@@ -18,8 +18,6 @@ using Anims = zendator.anim.CharacterAnimationTypes;
 
 public class WeaponAbilityTests {
     static void Fresh() {
-        foreach (var t in Object.FindObjectsOfType<Transform>()) Object.Destroy(t.gameObject);
-        Host.Step();
         Host.Reset();
         Host.PersistentDataPath = Directory.CreateTempSubdirectory("weapon-tests").FullName;
         LevelManager.playerCharacter = null;

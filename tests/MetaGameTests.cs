@@ -590,4 +590,109 @@ public class MetaGameTests
         Assert.False(scarf._ulock.purchased);
     }
 
+    [Fact]
+    public void J26_NextLevelChangeLevelAndInstantNextSceneLoadTheRightScene()
+    {
+        Fresh();
+        var log = new List<string>();
+        foreach (var name in new[] { "L2", "L3", "menu" })
+            Host.RegisterScene(name, () => log.Add(name));
+        Host.RegisterScene("splash", () => UI<InstantNextScene>().NextLevel = "L2");
+        VaultManager.Instance.adventure = World();
+        VaultManager.Instance.levelInPlay = "L1";
+        GoToNextLevel next;
+        using (Host.Loading())
+            next = new GameObject("next").AddComponent<Button>().gameObject.AddComponent<GoToNextLevel>();
+        Host.Step();
+        Click(next);
+        Assert.Equal("L2", VaultManager.Instance.levelInPlay);
+        UI<ChangeLevel>().NextLevel();
+        Assert.Equal("L3", VaultManager.Instance.levelInPlay);
+        UI<ChangeLevel>().LevelChange();
+        Assert.Equal(new[] { "L2", "L3", "L3" }, log);
+
+        var change = UI<ChangeLevel>();
+        change.asyncLoad = true;
+        change.nextLevel = "menu";
+        change.LoadCompleteDelay = 0.5f;
+        change.LevelChange();
+        change.LevelChange();
+        Host.Run(1f);
+        Assert.Equal(3, log.Count);
+        Host.Run(6f);
+        Assert.Equal(new[] { "L3", "menu" }, log.Skip(2));
+
+        UnityEngine.SceneManagement.SceneManager.LoadScene("splash");
+        Host.Run(0.2f);
+        Assert.Equal("L2", log.Last());
+        InstantNextScene.OverrideNextLevel = "L3";
+        UnityEngine.SceneManagement.SceneManager.LoadScene("splash");
+        Host.Run(0.2f);
+        InstantNextScene.OverrideNextLevel = null;
+        Assert.Equal(new[] { "L2", "L3" }, log.Skip(4));
+    }
+
+    [Fact]
+    public void J26_OverrideLevelStartSpawnsThePlayerAtTheOverrideOnce()
+    {
+        Fresh();
+        MoreMountains.CorgiEngine.LevelManager.playerCharacter = null;
+        MoreMountains.CorgiEngine.Character player = null;
+        GameObject portal = null;
+        Host.RegisterScene("level", () =>
+        {
+            UI<MoreMountains.CorgiEngine.LevelManager>("level");
+            UI<MoreMountains.CorgiEngine.CheckPoint>("start");
+            var start = UI<OverrideLevelStart>("override");
+            start.overrideSpawn = UI<MoreMountains.CorgiEngine.CheckPoint>("portal spawn");
+            start.overrideSpawn.transform.position = new Vector3(10, 0, 0);
+            start.portal = portal = new GameObject("portal");
+            player = UI<MoreMountains.CorgiEngine.Character>("player");
+            player.CharacterType = MoreMountains.CorgiEngine.Character.CharacterTypes.Player;
+            player.transform.position = new Vector3(5, 0, 0);
+        });
+        OverrideLevelStart.DoOverride = true;
+        UnityEngine.SceneManagement.SceneManager.LoadScene("level");
+        Host.Step();
+        Assert.Equal(10f, player.transform.position.x);
+        Assert.True(portal.activeSelf);
+
+        UnityEngine.SceneManagement.SceneManager.LoadScene("level");
+        Host.Step();
+        Assert.Equal(0f, player.transform.position.x);
+        Assert.False(portal.activeSelf);
+    }
+
+    [Fact]
+    public void PopupReplaceFillsInTheRequirementAndBalanceFollowsTheVault()
+    {
+        Fresh();
+        SelectLevel.levelScene = new LevelScene();
+        var req = new StarRequrementManager.ReqData();
+        req.type = StarRequrementManager.Reqirement.money;
+        req.value = 300;
+        SelectLevel.levelScene.requirements.Add(req);
+        AddMoney(40);
+        PopupReplace.PopupReplace replace;
+        Balance balance;
+        using (Host.Loading())
+        {
+            var info = UI<LevelPopupInformation>("info");
+            info.requirement = StarRequrementManager.Reqirement.money;
+            info.Check();
+            replace = UI<PopupReplace.PopupReplace>("replace");
+            replace.text = UI<Text>();
+            replace.text.text = "Collect {0} coins";
+            balance = UI<Balance>("balance");
+            balance.money = UI<Text>();
+        }
+        Host.Step();
+        Assert.Equal("Collect 300 coins", replace.text.text);
+        Assert.Equal("40", balance.money.text);
+        AddMoney(2);
+        Host.Step();
+        Assert.Equal("40", balance.money.text);
+        Host.Run(0.5f);
+        Assert.Equal("42", balance.money.text);
+    }
 }

@@ -516,4 +516,81 @@ public class WeaponAbilityTests {
         Host.Run(0.1f);
         Assert.Equal(new[] { null, "shoe-tap", "hat-bob", null }, new[] { 3, 4, 5, 6 }.Select(t => Clip(skel, t)));
     }
+
+    [Fact]
+    public void J13_PushKnocksCharactersBackSilencesTheirTreeAndGivesBodiesALastingForce() {
+        Fresh();
+        PushProjectile push;
+        CorgiController guard;
+        Rigidbody2D crate, boulder;
+        PhysicalProjectile ball;
+        using (Host.Loading()) {
+            push = Add<PushProjectile>(New<Projectile>("Push shot"));
+            push.DamageCausedKnockbackForce = new Vector2(4, 1);
+            (push.impactForce, push.impactDuration, push.behaviourSilenceDuration) = (10f, 0.5f, 0.4f);
+            Add<BoxCollider2D>(guard = New<CorgiController>("Guard"));
+            guard.State.IsGrounded = true;
+            Add<BehaviorTree>(guard);
+            Add<BoxCollider2D>(crate = New<Rigidbody2D>("Crate"));
+            Add<BoxCollider2D>(boulder = New<Rigidbody2D>("Boulder")).tag = "Super Push";
+            var b = Inactive("Ball");
+            b.AddComponent<Rigidbody2D>().velocity = new Vector2(5, 5);
+            (ball = b.AddComponent<PhysicalProjectile>()).shotDir = new Vector2(1000, 500);
+            ball.forceMultiplyer = 2f;
+        }
+        Host.Run(0.1f);
+        guard.SetForce(V(-3, -2));
+        foreach (var c in new[] { Body(guard), Body(crate), Body(boulder) }) Host.TriggerStay(push.gameObject, c);
+        var tree = guard.GetComponent<BehaviorTree>();
+        Assert.Equal((new Vector2(-4, 1), false), (guard.Speed, tree.enabled));
+        Assert.Equal((1, 3), (crate.GetComponents<ProlongedForce>().Length, boulder.GetComponents<ProlongedForce>().Length));
+        Host.Run(0.3f);
+        Assert.False(tree.enabled);
+        Host.Run(0.2f);
+        Assert.True(tree.enabled);
+        Host.Run(0.5f);
+        Assert.Empty(Object.FindObjectsOfType<ProlongedForce>());
+        Assert.InRange(crate.velocity.x, 0.4f, 0.45f);
+        Assert.Equal(crate.velocity.y * 4, crate.velocity.x, 4);
+        Assert.Equal(crate.velocity.x * 3, boulder.velocity.x, 4);
+        Assert.True(boulder.gameObject.activeSelf);
+        Host.Run(0.6f);
+        Assert.Equal((false, true), (boulder.gameObject.activeSelf, crate.gameObject.activeSelf));
+        ball.gameObject.SetActive(true);
+        Host.Step();
+        var r = ball.GetComponent<Rigidbody2D>();
+        Assert.True(Vector2.Distance(new Vector2(0.8f, 0.4f), r.velocity) < 1e-4f);
+        Assert.Equal(Vector3.zero, ball.transform.position);
+    }
+
+    [Fact]
+    public void J16_IceGoesBackToTheSpawningManagerAndIsReusedOnEveryLevel() {
+        Fresh();
+        FreezeEnemy guard = null;
+        Host.RegisterScene("Ice level", () => {
+            var p = Armed(out _);
+            var ice = Inactive("Ice");
+            ice.AddComponent<SkeletonAnimation>();
+            ice.AddComponent<PlayAnimOnCall>()._anim = "break";
+            var power = New<AddBigFreezeToCycle>("Big freeze");
+            (power.power, power.shake) = (Type(SelectedWeapon.freeze, FreezeGun(1f)), p.GetComponent<ShakeToSwitchWeaponAbility>());
+            var pool = New<SimpleObjectPooler>("Ice pool");
+            (pool.GameObjectToPool, power.freezePool) = (ice, pool);
+            guard = Enemy("Guard");
+        });
+        foreach (var level in new[] { 1, 2 }) {
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Ice level");
+            Host.Step();
+            var used = new List<Transform>();
+            foreach (var time in new[] { 0.5f, 0.2f }) {
+                guard.Trigger(time);
+                used.Add(guard.transform.GetChild(0));
+                Assert.True(used.Last().gameObject.activeSelf);
+                Host.Run(time + 1.1f);
+                Assert.Equal((0, false), (guard.transform.childCount, used.Last().gameObject.activeSelf));
+                Assert.Same(SpawningManager.Instance.transform, used.Last().parent);
+            }
+            Assert.Same(used[0], used[1]);
+        }
+    }
 }

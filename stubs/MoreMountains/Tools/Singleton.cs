@@ -16,19 +16,7 @@ namespace MoreMountains.Tools {
         }
     }
 
-    public class PersistentSingleton<T> : MonoBehaviour where T : Component {
-        protected static T _instance;
-
-        public static T Instance {
-            get {
-                if (_instance == null) {
-                    _instance = FindObjectOfType<T>();
-                    if (_instance == null) _instance = new GameObject(typeof(T).Name).AddComponent<T>();
-                }
-                return _instance;
-            }
-        }
-
+    public class PersistentSingleton<T> : Singleton<T> where T : Component {
         protected virtual void Awake() {
             if (_instance == null || _instance == this) {
                 _instance = this as T;

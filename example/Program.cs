@@ -33,6 +33,7 @@ public static partial class Program {
         Say("start", "save folder " + Host.PersistentDataPath);
         Assets();
         Host.RegisterScene("Menu", Menu);
+        Host.RegisterScene("Map", Map);
         Host.RegisterScene("Level1", Platformer);
 
         SceneManager.LoadScene("Menu");
@@ -76,6 +77,12 @@ public static partial class Program {
         Click("Play");
         Say("play", $"taken into the run: {string.Join(", ", vault.Inventory.Select(m => m.myTitle))}; left in the vault {vault.savedInventory.Count}");
 
+        Host.Run(0.6f);
+        Say("map", $"{Find<TMPro.TextMeshProUGUI>("Progress").text} levels done, Level2 card open {Find<Button>("Level2Card").interactable}");
+        Click("SelectLevel1");
+        Host.Step();
+        Say("popup", $"{Find<Text>("LevelTitle").text}: {Find<Text>("MoneyGoal").text}");
+        Click("PlayLevel");
         Host.Run(1.1f);
         var hero = LevelManager.Instance.Players[0];
         var vn = hero.GetComponent<CharControlVN>();
@@ -128,6 +135,10 @@ public static partial class Program {
         Click("Collect");
         var ach = AchievementManager.Instance.GetList()[0];
         Say("collect", $"vault money {VaultManager.Instance.resources.money}, achievement {ach.Name} {ach.currentProgress}/{ach.target} earned {ach.Earned}");
+        Click("ToMap");
+        Host.Run(0.6f);
+        var stars = Find<zendator.ui.LevelCard>("Level1Card").stars.Count(s => s.activeSelf);
+        Say("map", $"Level1 stars {stars}, Level2 card open {Find<Button>("Level2Card").interactable}, popup opened by itself: {Find<Text>("LevelTitle").text}; vault money {VaultManager.Instance.resources.money}");
 
         Say("end", $"game log {logPath}: {File.ReadLines(logPath).Count(l => l.StartsWith("Error") || l.StartsWith("Exception"))} errors");
         return 0;

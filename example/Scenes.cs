@@ -16,7 +16,8 @@ using zendator.ui;
 public static partial class Program {
     static Transform assets;
     static AllGatchaItems gatcha;
-    static GameObject row, pushWeapon;
+    static GameObject row, pushWeapon, levelPopup;
+    static Adventure adventure;
 
     static T C<T>(string name, Transform parent = null) where T : Component {
         var go = new GameObject(name);
@@ -71,6 +72,21 @@ public static partial class Program {
         var push = pushWeapon.AddComponent<ForceShoot>();
         push.TimeBetweenUses = 0.5f; push.regenRate = 2f; push.maxCharges = 2;
         pushWeapon.AddComponent<MoreMountains.Tools.SimpleObjectPooler>().GameObjectToPool = shot;
+
+        adventure = ScriptableObject.CreateInstance<Adventure>();
+        adventure.name = "Forest";
+        adventure.levels.Add(new zendator.Level { levelName = "Level1", canBeAccessed = true });
+        adventure.levels.Add(new zendator.Level { levelName = "Level2" });
+        foreach (var goal in new[] { StarRequrementManager.Reqirement.money, StarRequrementManager.Reqirement.saves, StarRequrementManager.Reqirement.time })
+            adventure.levels[0].levelScene.requirements.Add(new StarRequrementManager.ReqData { type = goal, value = goal == StarRequrementManager.Reqirement.time ? 60 : 5 });
+        levelPopup = Prefab("LevelPopup");
+        var check = levelPopup.AddComponent<LevelPopupCheck>();
+        check.title = C<Text>("LevelTitle", levelPopup.transform);
+        var info = C<LevelPopupInformation>("MoneyGoal", levelPopup.transform);
+        info.requirement = StarRequrementManager.Reqirement.money;
+        var goalText = info.gameObject.AddComponent<PopupReplace.PopupReplace>();
+        (goalText.text = info.gameObject.AddComponent<Text>()).text = "Collect {0} coins";
+        Btn("PlayLevel", check.LoadScene, levelPopup.transform);
     }
 
     // The runner's menu scene: vault, menus, shop row, inventory, level select and the daily spin.
@@ -104,7 +120,7 @@ public static partial class Program {
         (slot.btn = slot.gameObject.AddComponent<Button>()).enabled = false;
         var tint = C<Image>("HatIcon", inv).gameObject.AddComponent<EnableWhenUnlocked>();
         tint.myData = gatcha.items[0]; tint.lockedColor = Color.black;
-        var play = C<NextScene>("PlayScene"); play.sceneToLoad = "Level1";
+        var play = C<NextScene>("PlayScene"); play.sceneToLoad = "Map";
         Btn("Play", play.Load);
 
         foreach (var lvl in new[] { "1", "2" }) {
@@ -126,8 +142,26 @@ public static partial class Program {
         spin.SpinComplete = new UnityEvent();
     }
 
+    // The platformer's map: the adventure's card, and per level its card (stars) and the button opening its popup.
+    static void Map() {
+        var canvas = C<Canvas>("MapCanvas").transform;
+        var card = C<Button>("Forest", canvas).gameObject.AddComponent<AdventureCard>();
+        card.adventure = adventure;
+        card.text = C<TMPro.TextMeshProUGUI>("Progress", card.transform);
+        PopupOpener opener = null;
+        foreach (var level in adventure.levels) {
+            var stars = Btn(level.levelName + "Card", null, canvas).gameObject.AddComponent<LevelCard>();
+            stars.currentAdventure = adventure; stars.level = level;
+            stars.stars = Enumerable.Range(1, 3).Select(i => C<Transform>("Star" + i, stars.transform).gameObject).ToList();
+            var select = Btn("Select" + level.levelName, null, canvas).gameObject.AddComponent<SelectLevel>();
+            select.adventure = adventure; select.levelName = level.levelName;
+            (opener = select.popup = select.gameObject.AddComponent<PopupOpener>()).popupPrefab = levelPopup;
+        }
+        C<AutoLoadPopup>("AutoPopup", canvas).popup = opener;
+    }
+
     // A level of the platformer: level manager, hero with abilities, push weapon and animation view, HUD, lives,
-    // resources, a coin, a crate, a spike, the goal and achievements.
+    // resources, a coin, a crate, a spike, the goal, stars and achievements.
     static void Platformer() {
         C<CheckPoint>("Start");
         C<LevelManager>("LevelManager").RespawnDelay = 1f;
@@ -170,7 +204,10 @@ public static partial class Program {
         C<Rigidbody2D>("Crate").gameObject.AddComponent<BoxCollider2D>();
         C<DamageOnTouch>("Spike");
         C<LevelComplete>("Goal").TimeForVictAnim = 2f;
+        C<CountStars>("Stars");
         Btn("Collect", res.SaveToVault);
+        var toMap = C<ChangeLevel>("MapLoader"); toMap.nextLevel = "Map";
+        Btn("ToMap", toMap.LevelChange);
     }
 
     static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();

@@ -524,48 +524,154 @@ public class MetaGameTests
         Assert.Equal("L2", VaultManager.Instance.levelInPlay);
     }
 
+    static StarRequrementManager.ReqData Goal(StarRequrementManager.Reqirement type, int value)
+    {
+        var req = new StarRequrementManager.ReqData();
+        req.type = type;
+        req.value = value;
+        return req;
+    }
+
+    // The map: a button per level opening the level popup (title, time goal, Play), and the popup
+    // that opens by itself.
+    static Canvas Map(Adventure adv)
+    {
+        var assets = new GameObject("assets");
+        assets.SetActive(false);
+        var popup = new GameObject("level popup");
+        popup.transform.SetParent(assets.transform);
+        var check = popup.AddComponent<LevelPopupCheck>();
+        check.title = UI<Text>("title");
+        check.title.transform.SetParent(popup.transform);
+        var info = UI<LevelPopupInformation>("time goal");
+        info.transform.SetParent(popup.transform);
+        info.requirement = StarRequrementManager.Reqirement.time;
+        var replace = info.gameObject.AddComponent<PopupReplace.PopupReplace>();
+        replace.text = info.gameObject.AddComponent<Text>();
+        replace.text.text = "Finish in {0} s";
+        var play = new GameObject("Play").AddComponent<Button>();
+        play.transform.SetParent(popup.transform);
+        play.onClick.AddListener(check.LoadScene);
+
+        var canvas = UI<Canvas>("map");
+        var card = new GameObject("card").AddComponent<Button>().gameObject.AddComponent<AdventureCard>();
+        card.adventure = adv;
+        card.text = UI<TMPro.TextMeshProUGUI>();
+        PopupOpener opener = null;
+        foreach (var level in adv.levels)
+        {
+            var select = new GameObject(level.levelName).AddComponent<Button>().gameObject.AddComponent<SelectLevel>();
+            select.adventure = adv;
+            select.levelName = level.levelName;
+            select.popup = opener = select.gameObject.AddComponent<PopupOpener>();
+            opener.popupPrefab = popup;
+            var levelCard = new GameObject(level.levelName + " card").AddComponent<Button>().gameObject.AddComponent<LevelCard>();
+            levelCard.currentAdventure = adv;
+            levelCard.level = level;
+            levelCard.stars = new List<GameObject> { new GameObject("star 1"), new GameObject("star 2"), new GameObject("star 3") };
+        }
+        UI<AutoLoadPopup>("auto").popup = opener;
+        return canvas;
+    }
+
+    static GameObject Popup(Canvas canvas)
+    {
+        return canvas.transform.GetChild(canvas.transform.childCount - 1).gameObject;
+    }
+
     [Fact]
-    public void J26_LevelPopupShowsTheSelectedLevelAndItsRequirement()
+    public void J26_ALevelButtonOpensItsPopupWithTitleAndGoalAndPlayLoadsIt()
     {
         Fresh();
-        SelectLevel.adv = World();
-        SelectLevel.SelectedLevel = "L2";
-        SelectLevel.levelScene = new LevelScene();
-        foreach (var goal in new[] { StarRequrementManager.Reqirement.money, StarRequrementManager.Reqirement.time })
-        {
-            var req = new StarRequrementManager.ReqData();
-            req.type = goal;
-            req.value = goal == StarRequrementManager.Reqirement.time ? 60 : 300;
-            SelectLevel.levelScene.requirements.Add(req);
-        }
-        CountStars.autoLoadPopup = true;
+        var adv = World();
+        adv.levels[1].levelScene.requirements.Add(Goal(StarRequrementManager.Reqirement.money, 300));
+        adv.levels[1].levelScene.requirements.Add(Goal(StarRequrementManager.Reqirement.time, 60));
         bool loaded = false;
         Host.RegisterScene("L2", () => loaded = true);
-        LevelPopupCheck check;
-        LevelPopupInformation info;
-        Canvas canvas;
+        Canvas map;
         using (Host.Loading())
-        {
-            canvas = UI<Canvas>("canvas");
-            check = UI<LevelPopupCheck>("check");
-            check.title = UI<Text>();
-            info = UI<LevelPopupInformation>("info");
-            info.requirement = StarRequrementManager.Reqirement.time;
-            var auto = UI<AutoLoadPopup>("auto");
-            auto.popup = UI<PopupOpener>("opener");
-            auto.popup.popupPrefab = new GameObject("level popup");
-        }
+            map = Map(adv);
         Host.Run(0.6f);
-        Assert.Equal("Level 2", check.title.text);
-        Assert.Equal("L2", VaultManager.Instance.levelInPlay);
-        Assert.False(CountStars.autoLoadPopup);
-        Assert.Equal(1, canvas.transform.childCount);
-        info.Check();
-        Assert.Equal("60", LevelPopupInformation.ammount);
+        Assert.Equal(0, map.transform.childCount);
 
-        check.LoadScene();
+        Click(GameObject.Find("L2").GetComponent<SelectLevel>());
+        Host.Step();
+        var popup = Popup(map);
+        Assert.Equal("Level 2", popup.GetComponentInChildren<LevelPopupCheck>().title.text);
+        Assert.Equal("Finish in 60 s", popup.GetComponentInChildren<PopupReplace.PopupReplace>().text.text);
+        Assert.Same(adv, VaultManager.Instance.adventure);
+        Assert.Equal("L2", VaultManager.Instance.levelInPlay);
+
+        Click(popup.GetComponentInChildren<Button>());
         Host.Run(3f);
         Assert.True(loaded);
+    }
+
+    [Fact]
+    public void J26_AFinishedLevelKeepsItsBestStarsOpensTheNextLevelAndTheMapShowsItsPopup()
+    {
+        string path = Fresh();
+        Adventure adv = null;
+        Canvas map = null;
+        void Start()
+        {
+            Fresh(path);
+            adv = World();
+            adv.name = "world";
+            foreach (var goal in new[] { Goal(StarRequrementManager.Reqirement.money, 5), Goal(StarRequrementManager.Reqirement.saves, 1), Goal(StarRequrementManager.Reqirement.time, 60) })
+                adv.levels[1].levelScene.requirements.Add(goal);
+            Host.RegisterScene("map", () => map = Map(adv));
+            Host.RegisterScene("L2", () =>
+            {
+                UI<MoreMountains.CorgiEngine.CheckPoint>("start");
+                UI<MoreMountains.CorgiEngine.LevelManager>("level");
+                UI<StrangeEventManager>("events");
+                UI<InLevelResourceManager>("resources");
+                UI<CutsceneManager>("cutscene");
+                UI<LevelComplete>("goal").TimeForVictAnim = 1f;
+                UI<CountStars>("stars");
+                var player = new GameObject("player") { tag = "Player" };
+                player.AddComponent<BoxCollider2D>();
+                player.AddComponent<MoreMountains.CorgiEngine.Character>().CharacterType = MoreMountains.CorgiEngine.Character.CharacterTypes.Player;
+            });
+        }
+        void OpenMap()
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene("map");
+            Host.Run(0.6f);
+        }
+        void Play(int money, float seconds)
+        {
+            OpenMap();
+            Click(GameObject.Find("L2").GetComponent<SelectLevel>());
+            Host.Step();
+            Click(Popup(map).GetComponentInChildren<Button>());
+            Host.Step();
+            InLevelResourceManager.Instance.resources.money = money;
+            Host.Run(seconds);
+            Host.TriggerEnter(GameObject.Find("goal"), GameObject.Find("player").GetComponent<Collider2D>());
+            Host.Run(1.1f);
+        }
+
+        Start();
+        Play(5, 10f);
+        Assert.Equal(2, adv.levels[1].maxStarsRecived);
+        ES2Web.ServerFolder = Path.Combine(path, "server");
+        UI<RemoteManager>("remote");
+        AddMoney(120);
+        VaultManager.Instance.Upload();
+        Host.Run(0.2f);
+        VaultManager.Instance.resources.money -= 25;
+        OpenMap();
+        Assert.Equal("Level 3", Popup(map).GetComponentInChildren<LevelPopupCheck>().title.text);
+        Assert.True(GameObject.Find("L3 card").GetComponent<Button>().interactable);
+        Assert.Equal(95, VaultManager.Instance.resources.money);
+
+        Start();
+        Play(0, 61f);
+        Assert.Equal(2, adv.levels[1].maxStarsRecived);
+        OpenMap();
+        Assert.Equal(2, GameObject.Find("L2 card").GetComponent<LevelCard>().stars.Count(star => star.activeSelf));
     }
 
     [Fact]
@@ -664,30 +770,17 @@ public class MetaGameTests
     }
 
     [Fact]
-    public void PopupReplaceFillsInTheRequirementAndBalanceFollowsTheVault()
+    public void BalanceFollowsTheVaultEveryHalfSecond()
     {
         Fresh();
-        SelectLevel.levelScene = new LevelScene();
-        var req = new StarRequrementManager.ReqData();
-        req.type = StarRequrementManager.Reqirement.money;
-        req.value = 300;
-        SelectLevel.levelScene.requirements.Add(req);
         AddMoney(40);
-        PopupReplace.PopupReplace replace;
         Balance balance;
         using (Host.Loading())
         {
-            var info = UI<LevelPopupInformation>("info");
-            info.requirement = StarRequrementManager.Reqirement.money;
-            info.Check();
-            replace = UI<PopupReplace.PopupReplace>("replace");
-            replace.text = UI<Text>();
-            replace.text.text = "Collect {0} coins";
             balance = UI<Balance>("balance");
             balance.money = UI<Text>();
         }
         Host.Step();
-        Assert.Equal("Collect 300 coins", replace.text.text);
         Assert.Equal("40", balance.money.text);
         AddMoney(2);
         Host.Step();

@@ -9,11 +9,23 @@ namespace zendator {
     public class Adventure : ScriptableObject {
         public List<Level> levels = new List<Level>();
 
+        private string saveId { get { return "adventure?tag=" + name; } }
+
         /// <summary>
-        /// Pulls the player's remote backup into the vault.
+        /// Loads the progress Save kept: each level's access and best stars.
         /// </summary>
         public void DLCheck() {
-            VaultManager.Instance.DLCheck();
+            if(!ES2.Exists(saveId))
+                return;
+            foreach(Level saved in ES2.LoadList<Level>(saveId)) {
+                Level level = GetLevel(saved.levelName);
+                level.canBeAccessed = saved.canBeAccessed;
+                level.maxStarsRecived = saved.maxStarsRecived;
+            }
+        }
+
+        public void Save() {
+            ES2.Save(levels, saveId);
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ namespace zendator {
         public string levelName;
         public bool canBeAccessed;
         public int maxStarsRecived;
+        public LevelScene levelScene = new LevelScene();
 
         public void LoadLevel() {
             VaultManager.Instance.levelInPlay = levelName;

@@ -7,6 +7,10 @@ namespace zendator.ui{
         public StarRequrementManager.Reqirement requirement;
         public static string ammount;
         // Use this for initialization
+        void Awake()
+        {
+            Check();
+        }
 
         public void Check()
         {

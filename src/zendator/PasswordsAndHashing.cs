@@ -1,4 +1,3 @@
-using System;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -8,7 +7,13 @@ namespace zendator {
         /// Lower-case hex SHA-256 of the UTF-8 text.
         /// </summary>
         public static string sha256_hash(string value) {
-            return Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(value))).ToLowerInvariant();
+            StringBuilder hex = new StringBuilder();
+            using (SHA256 sha = SHA256.Create()) {
+                foreach (byte b in sha.ComputeHash(Encoding.UTF8.GetBytes(value))) {
+                    hex.Append(b.ToString("x2"));
+                }
+            }
+            return hex.ToString();
         }
     }
 }

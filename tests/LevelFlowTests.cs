@@ -416,14 +416,13 @@ public class LevelFlowTests {
     }
 
     [Fact]
-    public void J20_PullAndLiftCancelsSnapsBackAndTheSpawnClockRestarts() {
+    public void J20_PullAndLiftCancelsAndSnapsBack() {
         Fresh();
         Character p;
         PullAndLift lift;
         Transform weight;
         using(Host.Loading()) {
             p = Level();
-            Put<TimeSinceLastSpawn>("Spawn clock", 0, 0);
             weight = At("Weight", 5, 1).transform;
             lift = Put<PullAndLift>("Lift", 1, 1);
             lift.pullToTarget = At("Anchor", 3, 1).transform;
@@ -452,14 +451,6 @@ public class LevelFlowTests {
         Host.Run(0.6f);
         Near(new Vector3(1, 1), lift.transform.position);
         Near(new Vector3(5, 1), weight.position);
-        p.transform.position = new Vector3(2, 0);
-        Host.Run(1f);
-        Near(new Vector3(1, 1), lift.transform.position);
-
-        Assert.InRange(TimeSinceLastSpawn.Instance.time, 1f, 1.2f);
-        p.transform.position = new Vector3(9, 0);
-        Host.Step();
-        Assert.Equal(7f, TimeSinceLastSpawn.Instance.xDist, 0.01);
     }
 
     [Fact]

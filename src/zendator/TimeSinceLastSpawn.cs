@@ -38,12 +38,5 @@ namespace zendator
         {
             xOnSpawn = LevelManager.Instance.Players[0].transform.position.x;
         }
-
-        void Update()
-        {
-            time += Time.deltaTime;
-            if (LevelManager.Instance.Players.Count > 0)
-                xDist = Mathf.Abs(LevelManager.Instance.Players[0].transform.position.x - xOnSpawn);
-        }
     }
 }

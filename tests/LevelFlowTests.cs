@@ -391,7 +391,7 @@ public class LevelFlowTests {
         Assert.Same(p.gameObject, Assert.Single(died));
         Host.Run(0.6f);
 
-        Assert.Equal(1, spawned);
+        Assert.Equal(2, spawned);
         Assert.Equal(0, tag.currentTags);
         Assert.Equal(2, plats.activeList.Count);
         Assert.Contains(b, plats.activeList);

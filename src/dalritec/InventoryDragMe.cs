@@ -40,8 +40,9 @@ public class InventoryDragMe : DragMe {
 	}
 	public override void OnEndDrag (PointerEventData eventData){
 		base.OnEndDrag (eventData);
-		// Releases the token taken when the drag began.
-		token.Remove();
+		// Releases the token taken when the drag began; a refused drag took none.
+		if(token != null)
+			token.Remove();
 	}
 	public void InitData(Item itm){
 		myName = itm.name;

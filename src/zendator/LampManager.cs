@@ -32,11 +32,11 @@ namespace zendator {
 
         void Start() {
             // On convertCoins, turnOn objects are shown and turnOff objects hidden, and a new
-            // timeToWait-second timer starts; when it runs out they are swapped back.
+            // timeToWait-second timer starts; when the latest timer runs out they are swapped back.
             Singleton<StrangeEventManager>.Instance.convertCoins.Subscribe(u => {
                 ChangeState(true);
-                timer = new CountDownTimer(timeToWait);
-                timer.timePassed.Subscribe(t => Revert());
+                var mine = timer = new CountDownTimer(timeToWait);
+                timer.timePassed.Subscribe(t => { if(timer == mine) Revert(); });
                 UpdateTimer();
             });
 

@@ -15,7 +15,7 @@ namespace zendator
 
 		private Transform _trans;
 		// Use this for initialization
-		void Start()
+		void Awake()
 		{
 			_trans = this.transform;
 		}

@@ -10,8 +10,8 @@ using Tools = MoreMountains.Tools;
 namespace zendator
 {
     /// <summary>
-    /// Picks Spine animations from character state when Check is called. ProcessAbility does
-    /// nothing, so something outside must call Check.
+    /// Picks Spine animations from character state: the character's ProcessAbility calls Check
+    /// every frame.
     /// </summary>
     public class SpineAnimationControl : CharacterAbility
     {
@@ -58,6 +58,7 @@ namespace zendator
 
         public override void ProcessAbility()
         {
+            Check();
         }
 
         public void Check()

@@ -107,7 +107,9 @@ namespace UnityEngine {
 
         static void Each<T>(GameObject go, Action<T> call) {
             foreach (var c in go.components.OfType<T>().ToArray())
-                if (c is Behaviour b && b.isActiveAndEnabled && !b.destroyed) call(c);
+                if (c is Behaviour b && b.isActiveAndEnabled && !b.destroyed) {
+                    try { call(c); } catch (Exception ex) { Debug.LogException(ex); }
+                }
         }
 
         public static void Pause(bool paused) => Broadcast("OnApplicationPause", paused);
@@ -206,7 +208,7 @@ namespace UnityEngine {
                 if (g.destroyed || g.activeInHierarchy == before[i]) continue;
                 foreach (var c in g.components.ToList()) {
                     if (g.activeInHierarchy) Wake(c);
-                    else { Refresh(c as Behaviour); Stop(c); }
+                    else { Refresh(c as Behaviour); StopCoroutines(c); }
                 }
             }
         }

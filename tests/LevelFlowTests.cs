@@ -262,6 +262,14 @@ public class LevelFlowTests {
         Assert.Equal(0f, black.color.a, 2);
         Assert.False(portal.activeSelf);
         Assert.True(wall.activeSelf);
+
+        Events.convertCoins.OnNext(Unit.Default);
+        Host.Run(1f);
+        Events.convertCoins.OnNext(Unit.Default);
+        Host.Run(1.1f);
+        Assert.True(portal.activeSelf);
+        Host.Run(1f);
+        Assert.False(portal.activeSelf);
     }
 
     [Fact]
@@ -367,6 +375,8 @@ public class LevelFlowTests {
         Events.playerDied.Subscribe(died.Add);
         Events.playerSpawned.Subscribe(u => spawned++);
         Host.Run(0.6f);
+        Near(new Vector3(1, 0), baddie.transform.position);
+        baddie.transform.position = new Vector3(30, 0);
         var plats = FallingPlatformManager.Instance;
         var a = plats.activeList.Single(f => f.transform.position.x == 3);
         var b = plats.activeList.Single(f => f.transform.position.x == 6);

@@ -222,6 +222,14 @@ public class RunnerStoreTests : IDisposable
         Host.Step();
         Assert.Equal(new[] { "cart", "magnet", "key" }, Rows().Select(r => r.myName));
         Assert.Equal(Color.green, tints[0].color);
+
+        vault.GetToken(Rows()[2].uid);
+        var log = new StringWriter();
+        var stdout = Console.Out;
+        Console.SetOut(log);
+        Host.Drag(Rows()[2].gameObject, new GameObject("nowhere"));
+        Console.SetOut(stdout);
+        Assert.Equal("", log.ToString());
     }
 
     static void Equip(params string[] names)

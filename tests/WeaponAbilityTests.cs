@@ -390,7 +390,7 @@ public class WeaponAbilityTests {
         Host.Step();
         var c = Ctl(p);
         var seen = new List<string>();
-        System.Action check = () => { anim.Check(); seen.Add(Clip(anim._animation)); };
+        System.Action check = () => { Host.Step(); seen.Add(Clip(anim._animation)); };
         check();
         c.SetForce(V(5, 0));
         check();
@@ -402,7 +402,7 @@ public class WeaponAbilityTests {
         check();
         Assert.Equal(new[] { "idle", "run", "jump", "land", "idle" }, seen);
         p.GetComponent<Health>().Kill();
-        anim.Check();
+        Host.Step();
         Assert.Equal(("die", false), (Clip(anim._back), anim._animation.gameObject.activeSelf));
     }
 
@@ -528,6 +528,7 @@ public class WeaponAbilityTests {
             push = Add<PushProjectile>(New<Projectile>("Push shot"));
             push.DamageCausedKnockbackForce = new Vector2(4, 1);
             (push.impactForce, push.impactDuration, push.behaviourSilenceDuration) = (10f, 0.5f, 0.4f);
+            push.GetComponent<Projectile>().LifeTime = 1f;
             Add<BoxCollider2D>(guard = New<CorgiController>("Guard"));
             guard.State.IsGrounded = true;
             Add<BehaviorTree>(guard);

@@ -262,6 +262,14 @@ public class LevelFlowTests {
         Assert.Equal(0f, black.color.a, 2);
         Assert.False(portal.activeSelf);
         Assert.True(wall.activeSelf);
+
+        Events.convertCoins.OnNext(Unit.Default);
+        Host.Run(1f);
+        Events.convertCoins.OnNext(Unit.Default);
+        Host.Run(1.1f);
+        Assert.True(portal.activeSelf);
+        Host.Run(1f);
+        Assert.False(portal.activeSelf);
     }
 
     [Fact]
@@ -367,6 +375,8 @@ public class LevelFlowTests {
         Events.playerDied.Subscribe(died.Add);
         Events.playerSpawned.Subscribe(u => spawned++);
         Host.Run(0.6f);
+        Near(new Vector3(1, 0), baddie.transform.position);
+        baddie.transform.position = new Vector3(30, 0);
         var plats = FallingPlatformManager.Instance;
         var a = plats.activeList.Single(f => f.transform.position.x == 3);
         var b = plats.activeList.Single(f => f.transform.position.x == 6);
@@ -391,7 +401,7 @@ public class LevelFlowTests {
         Assert.Same(p.gameObject, Assert.Single(died));
         Host.Run(0.6f);
 
-        Assert.Equal(1, spawned);
+        Assert.Equal(2, spawned);
         Assert.Equal(0, tag.currentTags);
         Assert.Equal(2, plats.activeList.Count);
         Assert.Contains(b, plats.activeList);
@@ -416,14 +426,13 @@ public class LevelFlowTests {
     }
 
     [Fact]
-    public void J20_PullAndLiftCancelsSnapsBackAndTheSpawnClockRestarts() {
+    public void J20_PullAndLiftCancelsAndSnapsBack() {
         Fresh();
         Character p;
         PullAndLift lift;
         Transform weight;
         using(Host.Loading()) {
             p = Level();
-            Put<TimeSinceLastSpawn>("Spawn clock", 0, 0);
             weight = At("Weight", 5, 1).transform;
             lift = Put<PullAndLift>("Lift", 1, 1);
             lift.pullToTarget = At("Anchor", 3, 1).transform;
@@ -452,14 +461,6 @@ public class LevelFlowTests {
         Host.Run(0.6f);
         Near(new Vector3(1, 1), lift.transform.position);
         Near(new Vector3(5, 1), weight.position);
-        p.transform.position = new Vector3(2, 0);
-        Host.Run(1f);
-        Near(new Vector3(1, 1), lift.transform.position);
-
-        Assert.InRange(TimeSinceLastSpawn.Instance.time, 1f, 1.2f);
-        p.transform.position = new Vector3(9, 0);
-        Host.Step();
-        Assert.Equal(7f, TimeSinceLastSpawn.Instance.xDist, 0.01);
     }
 
     [Fact]

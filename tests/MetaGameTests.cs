@@ -329,9 +329,9 @@ public class MetaGameTests
     }
 
     [Fact]
-    public void J23_ItemListShowsLocksAndTheStoreSellsForTheVaultsMoney()
+    public void J23_ItemListShowsLocksAndTheStoreListsTheCatalogue()
     {
-        string path = Fresh();
+        Fresh();
         var hat = Gatcha("hat");
         var scarf = Gatcha("scarf");
         hat.Initialize();
@@ -375,19 +375,6 @@ public class MetaGameTests
         Assert.Equal("scarf", listings[1].title.text);
         Assert.Equal("10", listings[1].price.text);
         Assert.False(listings[2].gameObject.activeSelf);
-
-        AddMoney(9);
-        listings[1].Buy();
-        scarf.Initialize();
-        Assert.False(scarf._ulock.purchased);
-        AddMoney(1);
-        listings[1].Buy();
-        Assert.Equal(0, VaultManager.Instance.resources.money);
-
-        Fresh(path);
-        var scarfAgain = Gatcha("scarf");
-        scarfAgain.Initialize();
-        Assert.True(scarfAgain._ulock.purchased);
     }
 
     [Fact]

@@ -235,6 +235,43 @@ public class WeaponAbilityTests {
     }
 
     [Fact]
+    public void J16_AGuardWithTwoBodiesThawsFullyAndRefreezingWhileTheIceBreaksSwapsTheIce() {
+        Fresh();
+        Character p;
+        DetectEnemies detector;
+        FreezeEnemy guard;
+        using (Host.Loading()) {
+            p = Armed(out _);
+            Add<RestorePowerByTravel>(p);
+            Add<ForceShootEvent>(p);
+            var power = New<AddBigFreezeToCycle>("Big freeze");
+            (power.power, power.shake) = (Type(SelectedWeapon.freeze, FreezeGun(1f)), p.GetComponent<ShakeToSwitchWeaponAbility>());
+            var pool = New<SimpleObjectPooler>("Ice pool");
+            (pool.GameObjectToPool, power.freezePool) = (Inactive("Ice"), pool);
+            pool.GameObjectToPool.AddComponent<PlayAnimOnCall>();
+            (detector = New<DetectEnemies>("Detector")).detect = Add<BoxCollider2D>(detector);
+            guard = Enemy("Guard");
+            guard.colList.Add(Add<EdgeCollider2D>(guard));
+            (guard.pathMove = Add<PathMovement>(guard)).Speed = 3f;
+            (guard.anim = Add<SkeletonAnimation>(guard)).timeScale = 1.5f;
+        }
+        Host.Step();
+        ShakeInput.Instance.Shake();
+        Press(InputManager.Instance.ShootButton);
+        p.GetComponent<ForceShootEvent>().Event();
+        foreach (var c in guard.colList) Host.TriggerEnter(detector.gameObject, c);
+        Host.Run(1.1f);
+        Assert.Equal((3f, 1.5f), (guard.pathMove.Speed, guard.anim.timeScale));
+        guard.Trigger(1f);
+        var ice = guard.transform.GetChild(0);
+        Assert.Equal((1, true), (guard.transform.childCount, ice.gameObject.activeSelf));
+        Host.Run(0.95f);
+        Assert.Same(guard.transform, ice.parent);
+        Host.Run(1.1f);
+        Assert.Equal((0, 3f), (guard.transform.childCount, guard.pathMove.Speed));
+    }
+
+    [Fact]
     public void FreezeRechargesByDistanceEitherWayAndRespawnRestartsTheCount() {
         Fresh();
         Character p;

@@ -108,6 +108,7 @@ namespace UnityEngine {
             Engine.invokes.Add(new Engine.Invocation(this, methodName, Time.time + time, repeatRate));
         public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
+        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.owner == this && i.method == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) {
             if (!gameObject.activeInHierarchy) {

@@ -27,9 +27,13 @@ namespace zendator.powers
 
 		public void Trigger(float time)
 		{
+			if (IsInvoking ("Restore")) {
+				// Already frozen: the new freeze only restarts the timer, so the saved speeds stay.
+				CancelInvoke ("Restore");
+				Invoke ("Restore",time);
+				return;
+			}
 			StopTime ();
-			// Two triggers before a restore would both save the frozen speeds, so the restore
-			// would keep the enemy frozen.
 			Invoke ("Restore",time);
 			SetCompState<BehaviorDesigner.Runtime.BehaviorTree> (false);
 			SetCompState<CorgiController> (false);
@@ -93,6 +97,11 @@ namespace zendator.powers
 
 		void SpawnIce()
 		{
+			if (IsInvoking ("ReturnIce")) {
+				// The last freeze's ice is still breaking: it goes back now, before ice is replaced.
+				CancelInvoke ("ReturnIce");
+				ReturnIce ();
+			}
 			ice = Singleton<SpawningManager>.Instance.Spawn("Freeze").transform;
 			// The ice follows freezeAnchor and is reset to its local origin.
 			ice.parent = freezeAnchor;

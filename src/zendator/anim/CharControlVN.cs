@@ -485,6 +485,8 @@ namespace zendator.anim
 			// The clip and cooldown are set now and used later in OnPlayAnimation, after
 			// delayForOverlay has passed.
 			nextOverlayToPlay = overlayHappy;
+			// A wait cancelled by landing leaves its timer; it must not end this wait early.
+			CancelInvoke("OverlayTime");
 			Invoke("OverlayTime", delayForOverlay);
 			overlayCooldown = overHappyAnimLen;
 		}
@@ -492,6 +494,7 @@ namespace zendator.anim
 		public override void OnWaitForLook()
 		{
 			nextOverlayToPlay = overlayLook;
+			CancelInvoke("OverlayTime");
 			Invoke("OverlayTime", delayForOverlay);
 			overlayCooldown = overLookAnimLen;
 			debugTime = 0;

@@ -42,7 +42,8 @@ namespace zendator.remote
 		{
 			var toGet = purchasedItems.GetItemList ();
 
-                // Replaced on each Restore; the earlier subscription set is not disposed here.
+                // Replaced on each Restore; the earlier subscription set is disposed first.
+                if (garbage != null) garbage.Dispose ();
                 garbage = new CompositeDisposable ();
 				foreach (var itm in toGet) 
 				{

@@ -55,7 +55,6 @@ namespace zendator.ui
             {
                 yield return null;
             }
-            SceneManager.UnloadScene(lastSc);
             CancelInvoke();
 
             

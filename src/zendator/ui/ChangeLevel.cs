@@ -55,6 +55,7 @@ namespace zendator.ui
             {
                 yield return null;
             }
+            SceneManager.UnloadScene(lastSc);
             CancelInvoke();
 
             

@@ -460,7 +460,7 @@ public class WeaponAbilityTests {
         Add<CorgiController>(h).State.IsGrounded = true;
         Add<BehaviorTree>(h);
         h.InitialHealth = 3;
-        h.terminalVelocity = -5f;
+        h.terminalVelocity = 5f;
         return h;
     }
 
@@ -491,11 +491,12 @@ public class WeaponAbilityTests {
         Assert.Equal((2, false, 0f), (guard.CurrentHealth, tree.enabled, Ctl(guard).Speed.x));
         Host.Run(0.6f);
         Assert.True(tree.enabled);
+        Host.TriggerStay(sword.gameObject, Body(guard));
         sword.DamageCaused = 5;
         Host.TriggerStay(sword.gameObject, Body(guard));
         Assert.Equal(("die", false), (Clip(guard._skel), tree.enabled));
         Host.Run(1.9f);
-        Assert.True(guard.gameObject.activeSelf);
+        Assert.Equal((true, false), (guard.gameObject.activeSelf, tree.enabled));
         Host.Run(0.2f);
         Assert.False(guard.gameObject.activeSelf);
     }

@@ -134,6 +134,8 @@ namespace zendator
 		protected override void DestroyObject()
 		{
 			Invoke("Dest", delayToHide);
+			// A ResumeBT pending from an earlier hit must not wake the tree of the dead body.
+			CancelInvoke("ResumeBT");
 			_controller.ResetParameters();
 			_controller.GravityActive(false);
 			_controller.SetForce(Vector2.zero);
@@ -155,8 +157,9 @@ namespace zendator
 		public float terminalVelocity = 1f;
 
 		/// <summary>
-		/// Falling faster than terminalVelocity sets reachedTM, for example Speed.y of -3 with the
-		/// default 1. The next grounded frame then deals damage equal to CurrentHealth.
+		/// Falling faster than terminalVelocity (its size, either sign) sets reachedTM, for example
+		/// Speed.y of -3 with the default 1. The next grounded frame then deals damage equal to
+		/// CurrentHealth.
 		/// </summary>
 		void FixedUpdate()
 		{
@@ -166,7 +169,7 @@ namespace zendator
 			}
 			if (dieOnFall)
 			{
-				if (_controller.Speed.y < terminalVelocity && !reachedTM)
+				if (_controller.Speed.y < -Mathf.Abs(terminalVelocity) && !reachedTM)
 				{
 					reachedTM = true;
 				}

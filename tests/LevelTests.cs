@@ -84,8 +84,12 @@ public class LevelTests {
             resetCoins.spawn.AddListener(() => coin2.SetActive(true));
             shown = new GameObject("Coins").AddComponent<Text>();
             new GameObject("Counter").AddComponent<CollectedCoins>().text = shown;
+            var baseCode = ScriptableObject.CreateInstance<zendator.items.ItemBase>();
+            baseCode.inGameCode = new List<GameObject> { null, new GameObject("Code") };
+            Host.AddResource("BaseCode", baseCode);
         }
         Host.Step();
+        Assert.Equal("Code(Clone)", level.transform.GetChild(0).name);
         var body = player.GetComponent<Collider2D>();
         Host.TriggerEnter(coin1, body);
         Host.TriggerEnter(coin2, body);

@@ -59,9 +59,9 @@ namespace zendator {
             print("InLevel Instantiate" +  codeToExecuteList.Count);
 	        foreach(GameObject p in codeToExecuteList) {
 		        Spawn(p);
-                // Cosmetic flags are read from the prefab, not the spawned copy. Entries without
-                // InitializeCosmetic are spawned but set no flag.
-                InitializeCosmetic m = p.GetComponent<InitializeCosmetic>();
+                // Cosmetic flags are read from the prefab, not the spawned copy. Null entries and
+                // entries without InitializeCosmetic set no flag.
+                InitializeCosmetic m = p == null ? null : p.GetComponent<InitializeCosmetic>();
                 if (m == null)
                     continue;
 		        if(m.equipLocation == EquipLocation.head) {

@@ -196,11 +196,11 @@ public class UnityBehaviourTests {
         Assert.False(sprite.activeSelf);
         Host.TriggerExit(area.gameObject, player);
         Assert.True(sprite.activeSelf);
-        // Leaving within 0.1 s: the pending hide still runs afterwards.
+        // Leaving within 0.1 s drops the pending hide.
         Host.TriggerEnter(area.gameObject, player);
         Host.TriggerExit(area.gameObject, player);
         Host.Run(0.12f);
-        Assert.False(sprite.activeSelf);
+        Assert.True(sprite.activeSelf);
     }
 
     [Fact]

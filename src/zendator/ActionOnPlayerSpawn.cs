@@ -14,8 +14,8 @@ namespace zendator
 		void Start ()
 		{
 			
-			// The subscription is never disposed, so it outlives this object.
-			Singleton<StrangeEventManager>.Instance.playerSpawned.Subscribe(u => {     spawn.Invoke();});
+			// The subscription ends when this object is destroyed.
+			Singleton<StrangeEventManager>.Instance.playerSpawned.Subscribe(u => {     spawn.Invoke();}).AddTo(this);
 
 		}
 

@@ -19,6 +19,7 @@ namespace zendator
         Transform cameraOverridePoint;
         private Vector3 current = Vector3.zero;
         float zOffset;
+        float zsmootVelo;
         void Awake()
         {
             Singleton<StrangeEventManager>.Instance.cameraOverrideZ
@@ -93,7 +94,6 @@ namespace zendator
         protected override void Zoom()
         {
             float zSpeed = Mathf.Abs(_targetController.Speed.x);
-            float zsmootVelo = 0f;
 
             float to = ((zSpeed / 10f) * (maxZoffset - _minZoffset)) + _minZoffset;
             _offsetZ = Mathf.SmoothDamp(_offsetZ, to, ref zsmootVelo, ZoomSpeed);

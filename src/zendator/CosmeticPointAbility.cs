@@ -9,12 +9,12 @@ namespace zendator
 	public class CosmeticPointAbility : CharacterAbility
 	{
 		public GameObject _pointHead;
+		private GameObject _worn;
 
 		protected override void Start ()
 		{
 			base.Start ();
-			// Each equip event spawns another copy under the head point; earlier copies are not
-			// removed.
+			// Each equip event spawns the equipped item under the head point in place of the last one.
 			Singleton<StrangeEventManager>.Instance.equipEvent.Subscribe
 			(_ => {
 				SpawnAt(items.EquipLocation.head,_pointHead.transform);
@@ -35,7 +35,8 @@ namespace zendator
 			if (!equiped.ContainsKey(loc)) {
 				return;
 			}
-			var obj = Instantiate (equiped [loc]);
+			if (_worn != null) Destroy (_worn);
+			var obj = _worn = Instantiate (equiped [loc]);
 			// false keeps local values so the resets below place the item exactly on the parent.
 			obj.transform.SetParent (parent, false);
 			obj.transform.localPosition = Vector3.zero;

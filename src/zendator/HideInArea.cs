@@ -28,8 +28,8 @@ namespace zendator
         {
             HideAnimation hide = collider.GetComponent<HideAnimation>();
             if (hide == null) { return; }
-            // Shows right away on exit. If the exit comes within 0.1 s of entering, the pending
-            // DoHide still hides the object afterward.
+            // Shows right away on exit, and a DoHide still pending for this object is dropped.
+            if (hide == h) { CancelInvoke("DoHide"); }
             hide.Show();
         }
     }

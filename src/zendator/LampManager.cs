@@ -24,6 +24,7 @@ namespace zendator {
         private CountDownTimer timer;
 
         private Subject<CountDownTimer> sendTimer = new Subject<CountDownTimer>();
+        private IDisposable viewChange;
 
 
         public GameObject Spwan() {
@@ -56,8 +57,10 @@ namespace zendator {
 
         void UpdateTimer() {
             sendTimer.OnNext(timer);
-            // The timer runs only while the visible view is "Hud"; any other view pauses it.
-            HUDManager.Instance.viewChangeEvent.Subscribe(u => {
+            // The timer runs only while the visible view is "Hud"; any other view pauses it. One
+            // subscription serves the latest timer.
+            if(viewChange != null) viewChange.Dispose();
+            viewChange = HUDManager.Instance.viewChangeEvent.Subscribe(u => {
                 string n = HUDManager.Instance.viewVisible;
                 SetComponentState(n == "Hud");
             });

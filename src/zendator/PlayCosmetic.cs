@@ -60,11 +60,10 @@ namespace zendator
 			var count = 0;
 			foreach (var cos in Singleton<InLevelResourceManager>.Instance.cosmeticsToRun) 
 			{
-				if ( alias.ContainsKey (cos) )
+				// An alias already queued is not queued again, so each animation plays on one track.
+				if ( alias.ContainsKey (cos) && !_trackList.ContainsKey (alias[cos]) )
 				{
 					_animQ.Enqueue( alias[cos] );
-					// Two cosmetics with the same alias throw here, since a name can be added only
-					// once.
 					_trackList.Add( alias[cos] , count);
 					count++;
 				}

@@ -52,7 +52,7 @@ public class LensedValue<T>
   public T GetValue()
   {
     T result;
-    if (value.GetType () == typeof(ICloneable)) 
+    if (value is ICloneable) 
     {
       var clone = (ICloneable)value;
       result = (T)clone.Clone ();

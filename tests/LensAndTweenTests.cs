@@ -23,6 +23,14 @@ public class LensAndTweenTests {
     }
 
     [Fact]
+    public void LensesOnACloneableValueLeaveTheBaseValueAsItWas() {
+        var value = new LensedValue<int[]>(new[] { 10 });
+        value.AddLens(new Lens<int[]>(0, v => { v[0] += 5; return v; }));
+        Assert.Equal(15, value.GetValue()[0]);
+        Assert.Equal(15, value.GetValue()[0]);
+    }
+
+    [Fact]
     public void ScaleOverTimeGrowsOnEveryEnable() {
         Host.Reset();
         GameObject go;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -115,6 +116,11 @@ public class MetaGameTests
 
         Assert.Equal("30", total.coinTxt.text);
         Assert.Equal("4", total.gemTxt.text);
+        total.gameObject.SetActive(false);
+        total.gameObject.SetActive(true);
+        Host.Run(0.6f);
+        PlayerVault.Instance.AddCoin(5);
+        Assert.Equal("35", total.coinTxt.text);
         var loaded = PlayerVault.Instance.savedInventory;
         Assert.Equal(new[] { "cart", "magnet" }, loaded.Select(i => i.name));
         Assert.Same(db.items[0].Icon, loaded[0].icon);
@@ -134,6 +140,7 @@ public class MetaGameTests
         Fresh();
         var db = Catalogue();
         Item cart = db.GetItem("cart");
+        Assert.Equal(1, cart.Ammount);
         cart.Ammount = 5;
         Assert.Equal(3, cart.Ammount);
         Assert.NotSame(cart, db.GetItem("cart"));
@@ -312,13 +319,22 @@ public class MetaGameTests
         Assert.True(spin.spinButton.activeSelf);
         Assert.Equal("00:00:00", SpinManager.TimeRemain());
 
+        // An earlier spin day left its countdown target; the wheel was hidden and shown again.
+        ES2.Save(new DateData { day = 1, hour = 12 }, "last activef");
+        spin.gameObject.SetActive(false);
+        spin.gameObject.SetActive(true);
+        ItemBase shown = null;
+        spin.lastPrize.Subscribe(p => shown = p);
         wheel.Spin();
         Host.Run(wheel.spinTime + 0.1f);
         var won = prizes.Where(p => { p.Initialize(); return p._ulock.purchased; }).ToList();
         Assert.Same(SpinManager.lastSprite, Assert.Single(won).icon);
+        Assert.Same(won[0], shown);
         Assert.Equal(7, SpinManager.remainUntilGrandPrize);
         Assert.False(spin.spinButton.activeSelf);
-        Assert.StartsWith("Next spin in", SpinManager.TimeRemain());
+        var toMidnight = DateTime.Today.AddDays(1) - DateTime.Now;
+        var wait = TimeSpan.Parse(SpinManager.TimeRemain().Substring("Next spin in ".Length));
+        Assert.InRange(wait, toMidnight - TimeSpan.FromSeconds(2), toMidnight);
 
         spin.Purchase();
         Assert.False(spin.spinButton.activeSelf);

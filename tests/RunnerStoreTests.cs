@@ -208,6 +208,13 @@ public class RunnerStoreTests : IDisposable
         Assert.False(vault.GetItem(rows[0].uid).inUse.GetValue());
         Assert.True(vault.GetItem(rows[1].uid).inUse.GetValue());
         Assert.Same(rows[1].sprite, slot.receivingImage.sprite);
+        slot.gameObject.SetActive(false);
+        slot.gameObject.SetActive(true);
+        var photo = UI<Image>("photo");
+        photo.sprite = new Sprite();
+        Host.Drag(photo.gameObject, slot.gameObject);
+        Assert.True(vault.GetItem(rows[1].uid).inUse.GetValue());
+        Assert.Same(rows[1].sprite, slot.receivingImage.sprite);
 
         Host.Step();
         Host.Drag(rows[1].gameObject, new GameObject("nowhere"));

@@ -14,9 +14,10 @@ public class InventoryDropMe : DropMe {
 
 	/// <summary>
 	/// Frees whatever this slot held before taking a token for the dropped item, so a slot holds at
-	/// most one token.
+	/// most one token. A drop that is not an inventory item leaves the slot as it was.
 	/// </summary>
 	public override void OnDrop (PointerEventData data) {
+		if(GetSprite (data) == null)return;
 		base.OnDrop(data);
 		if(receivingImage == null)return;
 
@@ -52,8 +53,9 @@ public class InventoryDropMe : DropMe {
 	public override void OnEnable ()
 	{
 		base.OnEnable ();
-		// Captures the slot's empty-state sprite so Release can restore it.
-		oldSprite = receivingImage.sprite;
+		// Captures the slot's empty-state sprite, before any item is dropped, so Release can restore it.
+		if(token == null)
+			oldSprite = receivingImage.sprite;
 	}
 
 	/// <summary>

@@ -22,8 +22,8 @@ public class Item {
 		name = myName;
 		icon = ico;
 
-		Ammount = 1;
 		maxStack = 1;
+		Ammount = 1;
 	}
 	public Item (string myName, Sprite ico, string myTitle, string myDescr){
 		name = myName;
@@ -31,8 +31,8 @@ public class Item {
 		title = myTitle;
 		desc = myDescr;
 
-		Ammount = 1;
 		maxStack = 1;
+		Ammount = 1;
 	}
 
 	/// <summary>

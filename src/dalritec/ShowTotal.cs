@@ -26,6 +26,7 @@ public class ShowTotal : MonoBehaviour {
 
 	void OnDisable(){
 		garb.Dispose();
+		garb = new CompositeDisposable();
 	}
 
 }

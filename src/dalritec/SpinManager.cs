@@ -46,7 +46,7 @@ namespace dalritec {
 		public AllGatchaItems allItems;
 
 		/// <summary>
-		/// Spin is offered only if the stored day differs from today's day of month.
+		/// Spin is offered only if the stored day differs from today.
 		/// </summary>
 		void Start () {
 			lastPrize = new BehaviorSubject<ItemBase> (prizeList [0]);
@@ -62,7 +62,7 @@ namespace dalritec {
 			ShuffleIcons ();
 		}
 
-		void OnDisable(){
+		void OnDestroy(){
 			lastPrize.OnCompleted ();
 		}
 
@@ -126,12 +126,12 @@ namespace dalritec {
 				return ES2.Load<int> (saveDay);
 			}
 			// With no saved day, yesterday's day number is returned so the first spin is allowed.
-			return DateTime.Now.Day - 1;
+			return (DateTime.Now - DateTime.MinValue).Days - 1;
 		}
 
 		private static bool WasLastToday(){
-			// Compares day of month only, so the same day in another month counts as today.
-			return ! (LastDate() == DateTime.Now.Day);
+			// Compares whole days, so the same day of month in another month is another day.
+			return ! (LastDate() == (DateTime.Now - DateTime.MinValue).Days);
 		}
 
 
@@ -141,9 +141,10 @@ namespace dalritec {
 			AllowSpin (false);
 
 			DateTime now = System.DateTime.Now;
-			// Stores the day of month of this spin, which blocks another spin until the day number
-			// changes.
-			ES2.Save<int> (now.Day, saveDay);
+			// Stores the day of this spin, which blocks another spin until the day changes, and
+			// drops the countdown target so the next TimeRemain sets a new one.
+			ES2.Save<int> ((now - DateTime.MinValue).Days, saveDay);
+			ES2.Delete (saveDay + "f");
 
 
 
@@ -272,11 +273,11 @@ namespace dalritec {
 
 		public void Set(){
 			TimeSpan date = DateTime.Now.TimeOfDay;
-			// One day past the current time of day, so the target is the same clock time tomorrow.
+			// One day past the start of today, so the target is the coming midnight.
 			this.day = date.Days +1;
-			this.hour = date.Hours;
-			this.minute = date.Minutes;
-			this.second = date.Seconds;
+			this.hour = 0;
+			this.minute = 0;
+			this.second = 0;
 		}
 
 		public string GetRemaining(){

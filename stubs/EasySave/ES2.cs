@@ -20,6 +20,15 @@ public static class ES2 {
         return file != null && (tag == null || file[tag] != null);
     }
 
+    public static void Delete(string identifier) {
+        string tag;
+        string path = PathOf(identifier, out tag);
+        var file = ReadFile(path);
+        if (file == null) return;
+        if (tag == null) File.Delete(path);
+        else { file.Remove(tag); File.WriteAllText(path, file.ToString()); }
+    }
+
     static void Put(string identifier, JToken value) {
         string tag;
         string path = PathOf(identifier, out tag);

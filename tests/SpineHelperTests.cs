@@ -200,6 +200,9 @@ public class SpineHelperTests {
         c.SetHorizontalForce(2f);
         Host.Step();
         Assert.Equal("walk", Current(s, 0));
+        c.SetHorizontalForce(0f);
+        Host.Step();
+        Assert.Equal("idle", Current(s, 0));
     }
 
     [Fact]

@@ -307,6 +307,7 @@ public class WeaponAbilityTests {
         Host.Run(0.7f);
         Assert.Equal((V(20, 3), false), (p.transform.position, walk.AbilityPermitted));
         Assert.True(cam.transform.position.x > 19f);
+        Host.TriggerEnter(trap.gameObject, Body(p));
         Host.Run(0.5f);
         Assert.True(walk.AbilityPermitted);
     }
@@ -402,6 +403,8 @@ public class WeaponAbilityTests {
         check();
         Assert.Equal(new[] { "idle", "run", "jump", "land", "idle" }, seen);
         p.GetComponent<Health>().Kill();
+        Host.Step();
+        Assert.Equal(("die", false), (Clip(anim._back), anim._animation.gameObject.activeSelf));
         Host.Step();
         Assert.Equal(("die", false), (Clip(anim._back), anim._animation.gameObject.activeSelf));
     }
@@ -542,6 +545,8 @@ public class WeaponAbilityTests {
         Host.Run(0.1f);
         guard.SetForce(V(-3, -2));
         foreach (var c in new[] { Body(guard), Body(crate), Body(boulder) }) Host.TriggerStay(push.gameObject, c);
+        Host.Step();
+        Host.TriggerStay(push.gameObject, Body(crate));
         var tree = guard.GetComponent<BehaviorTree>();
         Assert.Equal((new Vector2(-4, 1), false), (guard.Speed, tree.enabled));
         Assert.Equal((1, 3), (crate.GetComponents<ProlongedForce>().Length, boulder.GetComponents<ProlongedForce>().Length));
@@ -557,6 +562,13 @@ public class WeaponAbilityTests {
         Assert.True(boulder.gameObject.activeSelf);
         Host.Run(0.6f);
         Assert.Equal((false, true), (boulder.gameObject.activeSelf, crate.gameObject.activeSelf));
+        push.GetComponent<Projectile>().Direction = Vector3.left;
+        push.gameObject.SetActive(true);
+        Host.Step();
+        Host.TriggerStay(push.gameObject, Body(crate));
+        Host.Run(0.6f);
+        Assert.InRange(crate.velocity.x, -0.001f, 0.001f);
+        Host.Step(0.05f);
         ball.gameObject.SetActive(true);
         Host.Step();
         var r = ball.GetComponent<Rigidbody2D>();

@@ -71,11 +71,10 @@ namespace zendator
             _startPos = (Vector2)_behavior.GetVariable("Direction").GetValue();
             transform.localScale = transform.localScale.UpX(MatchSide(transform.localScale.x, _startPos.x));
 
-            // Setting lastAnim to idle without playing it makes the next Play(walk) restart walk.
             // A speed of exactly 0.1 matches neither branch.
             if (speed < .1f)
             {
-                lastAnim = idle;
+                Play(idle);
                 return;
             }
             else if (speed > .1f)

@@ -63,7 +63,7 @@ namespace zendator
 
         /// <summary>
         /// Places the character in ControlledMovement for the given time. CancelInvoke replaces any
-        /// earlier Done timer, and also cancels a pending Restore.
+        /// earlier Done timer and leaves a pending Restore to run.
         /// </summary>
         public void BeingMoved(float duration, bool _zeroVel = true)
         {
@@ -71,7 +71,7 @@ namespace zendator
 
 
             zeroVelocity = _zeroVel;
-            CancelInvoke();
+            CancelInvoke("Done");
             Invoke("Done", duration);
         }
 

@@ -30,9 +30,9 @@ namespace zendator
 			_rigid = GetComponent<Rigidbody2D> ();
 			// Clears velocity left from a previous use before the new shot force is added.
 			_rigid.velocity = Vector2.zero;
-			// The force scales with the frame time, so the launch strength depends on the frame
-			// rate at spawn.
-			Vector2 dir = shotDir * Time.deltaTime;
+			// The force scales with the fixed physics step, so the launch strength does not depend
+			// on the frame rate at spawn.
+			Vector2 dir = shotDir * Time.fixedDeltaTime;
 			_rigid.inertia = 0;
 			_rigid.AddForce(dir  * forceMultiplyer);
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using MoreMountains.CorgiEngine;
 using MoreMountains.Tools;
 using UnityEngine;
@@ -17,18 +18,24 @@ namespace zendator
         public float behaviourSilenceDuration = 0.5f;
 
         GameObject _toHide;
+        // Targets this shot has already pushed; cleared when the shot goes back to its pool.
+        List<GameObject> _pushed = new List<GameObject>();
 
 
 
         public override void OnTriggerStay2D(Collider2D collider)
         {
-            // Works in OnTriggerStay2D, so each physics step of overlap repeats the knockback and
-            // adds further components.
+            // Works in OnTriggerStay2D, so a target is pushed on the first physics step of overlap
+            // and skipped on the later ones.
             if (_ignoredGameObjects.Contains(collider.gameObject))
                 return;
 
             if (!MMLayers.LayerInLayerMask(collider.gameObject.layer, TargetLayerMask))
                 return;
+
+            if (_pushed.Contains(collider.gameObject))
+                return;
+            _pushed.Add(collider.gameObject);
 
             _colliderCorgiController = collider.GetComponent<CorgiController>();
             var rBody = collider.GetComponent<Rigidbody2D>();
@@ -81,15 +88,16 @@ namespace zendator
             else if (rBody != null)
             {
                 // Rigidbody targets ignore the knockback style and always get a timed force of
-                // DamageCausedKnockbackForce × impactForce.
-                collider.gameObject.AddComponent<ProlongedForce>().ApplyForce(DamageCausedKnockbackForce * impactForce, impactDuration);
+                // DamageCausedKnockbackForce × impactForce, its x turned the way the shot travels.
+                var pushForce = new Vector2(Mathf.Sign(_velocity.x) * DamageCausedKnockbackForce.x, DamageCausedKnockbackForce.y) * impactForce;
+                collider.gameObject.AddComponent<ProlongedForce>().ApplyForce(pushForce, impactDuration);
 
                 // Objects tagged "Super Push" get three stacked forces in total and are
                 // deactivated 1.5 s later.
                 if (collider.tag == "Super Push")
                 {
-                    collider.gameObject.AddComponent<ProlongedForce>().ApplyForce(DamageCausedKnockbackForce * impactForce, impactDuration);
-                    collider.gameObject.AddComponent<ProlongedForce>().ApplyForce(DamageCausedKnockbackForce * impactForce, impactDuration);
+                    collider.gameObject.AddComponent<ProlongedForce>().ApplyForce(pushForce, impactDuration);
+                    collider.gameObject.AddComponent<ProlongedForce>().ApplyForce(pushForce, impactDuration);
                     // Only one object is tracked, so a second super push within 1.5 s replaces the
                     // one that gets hidden.
                     _toHide = collider.gameObject;
@@ -113,6 +121,11 @@ namespace zendator
         void Hide()
         {
             _toHide.SetActive(false);
+        }
+
+        void OnDisable()
+        {
+            _pushed.Clear();
         }
 
     }

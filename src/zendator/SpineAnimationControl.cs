@@ -69,9 +69,12 @@ namespace zendator
 
             #region Condition
             // Death comes first and ends the check, so nothing else overrides it.
-            if (_condition.CurrentState == CharacterStates.CharacterConditions.Dead && !PlayedLast(Die))
+            if (_condition.CurrentState == CharacterStates.CharacterConditions.Dead)
             {
-                Play(Die);
+                if (!PlayedLast(Die))
+                {
+                    Play(Die);
+                }
                 return;
             }
             #endregion
@@ -194,7 +197,7 @@ namespace zendator
             // idles must have at least one entry.
             currentIdle = idles[0];
             idlesQ = new Queue<SpineAnimData>(idles);
-            // Each OnEnable adds another repeating timer and is not cancelled on disable.
+            // OnDisable cancels this repeating timer, so only one runs at a time.
             // switchIdleEvery must be above zero.
             InvokeRepeating("IdleChange", switchIdleEvery, switchIdleEvery);
             Tools.Singleton<StrangeEventManager>.Instance.pushFired.Subscribe(u => { }).AddTo(gameObject);
@@ -207,7 +210,7 @@ namespace zendator
 
         void OnDisable()
         {
-
+            CancelInvoke("IdleChange");
         }
 
         void IdleChange()

@@ -225,7 +225,7 @@ namespace UnityEngine {
 
         // ---- the frame ----
         internal static void Frame(float dt) {
-            Time.deltaTime = Time.fixedDeltaTime = dt;
+            Time.deltaTime = dt;   // fixedDeltaTime stays the project setting (0.02), as in Unity
             Time.now += dt;
             Time.frameCount++;
             var loads = sceneQueue.ToList();

@@ -20,13 +20,10 @@ public static class ES2 {
         return file != null && (tag == null || file[tag] != null);
     }
 
+    // The game deletes only bare "file" identifiers: the file goes.
     public static void Delete(string identifier) {
         string tag;
-        string path = PathOf(identifier, out tag);
-        var file = ReadFile(path);
-        if (file == null) return;
-        if (tag == null) File.Delete(path);
-        else { file.Remove(tag); File.WriteAllText(path, file.ToString()); }
+        File.Delete(PathOf(identifier, out tag));
     }
 
     static void Put(string identifier, JToken value) {

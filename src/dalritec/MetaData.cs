@@ -118,8 +118,7 @@ namespace dalritec
       {
         // InverseLerp clamps to 0..1. With max 100 and stamina 25 this gives 0.25.
         var inLerp = Mathf.InverseLerp (0, _maxStamina, _stamina);
-        var value = Mathf.Lerp (0, 1, inLerp);
-        return value;
+        return Mathf.Lerp (0, 1, inLerp);
       }
     }
 

@@ -74,7 +74,6 @@ public class InventoryDragMe : DragMe {
 	}
 
 	void Awake () {
-		var img = myImg;
 	}
 
 	// Update is called once per frame

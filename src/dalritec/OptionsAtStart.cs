@@ -17,7 +17,6 @@ public class OptionsAtStart : MonoBehaviour {
 		spawnerObjPath.SetActive(true);
 
 		MultipleObjectPooler thisPool = spawnerObjPath.GetComponent<MultipleObjectPooler> ();
-		var pool = thisPool.Pool;
 		// Clears the inspector-set entries so only the level's prefabs remain.
 		thisPool.Pool.Clear();
 
@@ -25,7 +24,6 @@ public class OptionsAtStart : MonoBehaviour {
 			AddObject (item, thisPool);
 		}
 		{
-			var pool2 = subSpawner.Pool;
 			subSpawner.Pool.Clear();
 			foreach (var item in Options.Instance.level.secondSpawnPrefabs) {
 				AddObject (item, subSpawner);

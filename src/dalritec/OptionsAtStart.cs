@@ -12,11 +12,11 @@ public class OptionsAtStart : MonoBehaviour {
 	void Awake () {
 		// Additive load keeps this scene and adds the zone's background scene.
 		SceneManager.LoadScene(Options.Instance.zone.bgThemeName, LoadSceneMode.Additive);
-		var spawnerObjPath = spawners[0];
+		var spawnerObj = spawners[0];
 		// Only the first spawner is activated and filled.
-		spawnerObjPath.SetActive(true);
+		spawnerObj.SetActive(true);
 
-		MultipleObjectPooler thisPool = spawnerObjPath.GetComponent<MultipleObjectPooler> ();
+		MultipleObjectPooler thisPool = spawnerObj.GetComponent<MultipleObjectPooler> ();
 		// Clears the inspector-set entries so only the level's prefabs remain.
 		thisPool.Pool.Clear();
 

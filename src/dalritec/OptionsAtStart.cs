@@ -12,12 +12,11 @@ public class OptionsAtStart : MonoBehaviour {
 	void Awake () {
 		// Additive load keeps this scene and adds the zone's background scene.
 		SceneManager.LoadScene(Options.Instance.zone.bgThemeName, LoadSceneMode.Additive);
-		var spawnerObjPath = spawners[0];
+		var spawnerObj = spawners[0];
 		// Only the first spawner is activated and filled.
-		spawnerObjPath.SetActive(true);
+		spawnerObj.SetActive(true);
 
-		MultipleObjectPooler thisPool = spawnerObjPath.GetComponent<MultipleObjectPooler> ();
-		var pool = thisPool.Pool;
+		MultipleObjectPooler thisPool = spawnerObj.GetComponent<MultipleObjectPooler> ();
 		// Clears the inspector-set entries so only the level's prefabs remain.
 		thisPool.Pool.Clear();
 
@@ -25,7 +24,6 @@ public class OptionsAtStart : MonoBehaviour {
 			AddObject (item, thisPool);
 		}
 		{
-			var pool2 = subSpawner.Pool;
 			subSpawner.Pool.Clear();
 			foreach (var item in Options.Instance.level.secondSpawnPrefabs) {
 				AddObject (item, subSpawner);

@@ -49,7 +49,7 @@ namespace zendator
 
             // The real spawn happens here, driven by an outside event such as an animation event,
             // so the shot can line up with the animation.
-            Tools.Singleton<StrangeEventManager>.Instance.spawnPushProjectile.Subscribe(d => { sw(); }).AddTo(gameObject);
+            Tools.Singleton<StrangeEventManager>.Instance.spawnPushProjectile.Subscribe(d => { SpawnPushProjectile(); }).AddTo(gameObject);
         }
 
 
@@ -91,7 +91,7 @@ namespace zendator
         }
 
 
-        void sw()
+        void SpawnPushProjectile()
         {
             base.WeaponUse();
         }

@@ -90,7 +90,7 @@ namespace zendator {
         }
 
         Achievement GetAchievementByName(string achievementName) {
-            Achievement achievement = Achievements.FirstOrDefault((Achievement achievement2) => (achievement2.Name == achievementName));
+            Achievement achievement = Achievements.FirstOrDefault((Achievement a) => (a.Name == achievementName));
             return achievement;
         }
 

@@ -8,7 +8,7 @@ namespace zendator
     {
         public Text money;
         public Text Gems;
-        private float f;
+        private float elapsed;
 
         void OnEnable()
         {
@@ -23,11 +23,11 @@ namespace zendator
             {
                 return;
             }
-            f += Time.deltaTime;
-            if (f > 0.5f)
+            elapsed += Time.deltaTime;
+            if (elapsed > 0.5f)
             {
                 OnEnable();
-                f = 0;
+                elapsed = 0;
             }
         }
     }

@@ -38,10 +38,10 @@ namespace zendator{
         public void SetUpsideDown()
         {
 
-            CameraFilterPack_Colors_Adjust_PreFilters v = GetComponent<CameraFilterPack_Colors_Adjust_PreFilters>();
+            CameraFilterPack_Colors_Adjust_PreFilters filter = GetComponent<CameraFilterPack_Colors_Adjust_PreFilters>();
 
             black.gameObject.SetActive(true);
-            v.enabled = true;
+            filter.enabled = true;
             Color targetAlpha = new Color32(0, 0, 0, ug_bright);
 
             black.color = targetAlpha;

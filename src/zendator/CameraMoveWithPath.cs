@@ -34,8 +34,8 @@ namespace zendator
                     return;
                 }
 
-                ForcedMoveAbility t = _character.GetComponent<ForcedMoveAbility>();
-                t.NotBeingMoved();
+                ForcedMoveAbility forcedMove = _character.GetComponent<ForcedMoveAbility>();
+                forcedMove.NotBeingMoved();
 
                 GetChar().position = GetLastPoint();
                 _character = null;
@@ -81,11 +81,11 @@ namespace zendator
             {
                 return;
             }
-            ForcedMoveAbility t = collider.GetComponent<ForcedMoveAbility>();
-            if (t != null)
+            ForcedMoveAbility forcedMove = collider.GetComponent<ForcedMoveAbility>();
+            if (forcedMove != null)
             {
-                t.timeTilRestore = 0.5f;
-                 t.MoveTo(transform);
+                forcedMove.timeTilRestore = 0.5f;
+                 forcedMove.MoveTo(transform);
             }
             else
             {

@@ -67,12 +67,12 @@ namespace zendator {
         private void SpawnPlatform(FallingPlatformAlways plat) {
 	        int id = plat.GetInstanceID();
             // The clone gets the same parent as its template.
-            FallingPlatformAlways x = Instantiate(plat, plat.transform.parent);
-            activeList.Add(x);
-            x.gameObject.SetActive(true);
+            FallingPlatformAlways clone = Instantiate(plat, plat.transform.parent);
+            activeList.Add(clone);
+            clone.gameObject.SetActive(true);
             // This stores the template's ID, not the clone's, so every respawn copies the original
             // platform.
-            x.registrationId = id;
+            clone.registrationId = id;
         }
 
         /// <summary>

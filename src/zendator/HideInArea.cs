@@ -6,13 +6,13 @@ namespace zendator
     public class HideInArea : MonoBehaviour
     {
 
-        HideAnimation h;
+        HideAnimation pendingHide;
 
         void OnTriggerEnter2D(Collider2D collider)
         {
             HideAnimation hide = collider.GetComponent<HideAnimation>();
             if (hide == null) { return; }
-            h = hide;
+            pendingHide = hide;
 
             // The hide waits 0.1 s. Only one pending object is kept, so a second entry inside that
             // window replaces the first.
@@ -22,14 +22,14 @@ namespace zendator
 
         void DoHide()
         {
-            h.Hide();
+            pendingHide.Hide();
         }
         void OnTriggerExit2D(Collider2D collider)
         {
             HideAnimation hide = collider.GetComponent<HideAnimation>();
             if (hide == null) { return; }
             // Shows right away on exit, and a DoHide still pending for this object is dropped.
-            if (hide == h) { CancelInvoke("DoHide"); }
+            if (hide == pendingHide) { CancelInvoke("DoHide"); }
             hide.Show();
         }
     }

@@ -79,8 +79,8 @@ namespace zendator
             //backwards
 
             {
-                var player = Player.gameObject.GetComponent<CorgiController>();
-                player.SetForce(jumpBack);
+                var controller = Player.gameObject.GetComponent<CorgiController>();
+                controller.SetForce(jumpBack);
 
 
 

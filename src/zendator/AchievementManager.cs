@@ -90,8 +90,7 @@ namespace zendator {
         }
 
         Achievement GetAchievementByName(string achievementName) {
-            Achievement achievement = Achievements.FirstOrDefault((Achievement a) => (a.Name == achievementName));
-            return achievement;
+            return Achievements.FirstOrDefault((Achievement a) => (a.Name == achievementName));
         }
 
         /// <summary>

@@ -105,8 +105,6 @@ namespace zendator
             _condition.ChangeState(CharacterStates.CharacterConditions.Normal);
             _controller.GravityActive(true);
             _controller.SetForce(Vector2.zero);
-
-            var horiz = GetComponent<CharacterHorizontalMovement>();
         }
 
         public void NotBeingMoved()

@@ -39,7 +39,7 @@ namespace zendator
             if (!isSet) { return; }
 
             // Scaled by deltaTime, so the total push over the duration is about force × time.
-            body.AddForce((Vector2)forceToApply * Time.deltaTime);
+            body.AddForce(forceToApply * Time.deltaTime);
 
             // Destroy takes effect at the end of the frame, so one more tick runs after time
             // reaches zero.

@@ -34,8 +34,7 @@ namespace zendator
 
 		public int Get()
 		{
-			// The stored value is cast to int, so any fractional part is dropped.
-			return (int)Singleton<InLevelResourceManager>.Instance.resources.saves;
+			return Singleton<InLevelResourceManager>.Instance.resources.saves;
 		}
 
 		/// <summary>

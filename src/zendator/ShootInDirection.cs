@@ -14,7 +14,7 @@ namespace zendator
     {
         SimpleObjectPooler _pool;
         Action act = () => { };
-        bool f;
+        bool shotQueued;
 
         public float zUp = 129.059f;
 
@@ -45,14 +45,14 @@ namespace zendator
                 act = () => { };
             };
 
-            f = true;
+            shotQueued = true;
         }
 
         void FixedUpdate()
         {
-            if (f)
+            if (shotQueued)
             {
-                f = false;
+                shotQueued = false;
                 act();
             }
         }

@@ -42,12 +42,12 @@ namespace zendator
 
             
             /// If it has a super push ability
-            var extraPond = collider.GetComponent<ExtraPushEffect>();
-            if(extraPond != null)
+            var extraPush = collider.GetComponent<ExtraPushEffect>();
+            if(extraPush != null)
             {
                 // Targets with ExtraPushEffect handle the push themselves and take damage only,
                 // skipping all knockback.
-                extraPond.Trigger();
+                extraPush.Trigger();
                 DoDamage(collider);
                 return;
             }
@@ -67,8 +67,8 @@ namespace zendator
                 // The direction comes from the combined speeds of target and projectile, and the
                 // force points against that sum. With the target still and the shot moving +x, the
                 // knockback x is -DamageCausedKnockbackForce.x.
-                Vector2 pos = _colliderCorgiController.Speed + _velocity;
-                var DamageForce = new Vector2(-1 * Mathf.Sign(pos.x) * DamageCausedKnockbackForce.x, -1 * Mathf.Sign(pos.y) * DamageCausedKnockbackForce.y);
+                Vector2 combinedSpeed = _colliderCorgiController.Speed + _velocity;
+                var DamageForce = new Vector2(-1 * Mathf.Sign(combinedSpeed.x) * DamageCausedKnockbackForce.x, -1 * Mathf.Sign(combinedSpeed.y) * DamageCausedKnockbackForce.y);
 
 
                 ///old Corgi general stuffs

@@ -13,13 +13,13 @@ namespace zendator
 	{
 		private Vector3 _startPos;
 		private FallingPlatform _platform;
-		private float timeRemaingin;
+		private float _startTimeBeforeFall;
 
 		void Start()
 		{
 			_startPos =transform.position;
 			_platform = GetComponent<FallingPlatform>();
-			timeRemaingin = _platform.TimeBeforeFall;
+			_startTimeBeforeFall = _platform.TimeBeforeFall;
 		}
 
 		public virtual void OnPlayerRespawn(CheckPoint checkpoint, Character player)
@@ -37,7 +37,7 @@ namespace zendator
 		void CheckAndEnforce()
 		{
 			transform.position = _startPos;
-			_platform.TimeBeforeFall = timeRemaingin;
+			_platform.TimeBeforeFall = _startTimeBeforeFall;
 			gameObject.SetActive(true);
 		}
 	}

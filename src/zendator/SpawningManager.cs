@@ -11,8 +11,8 @@ namespace zendator {
         /// Spawn with an unknown id throws.
         /// </summary>
         public void InitPool(string id, ObjectPooler pool) {
-            var d = Instantiate<ObjectPooler>(pool, transform);
-            pools.Add(id, d);
+            var clone = Instantiate<ObjectPooler>(pool, transform);
+            pools.Add(id, clone);
         }
 
         public GameObject Spawn(string id) {

@@ -16,8 +16,7 @@ namespace zendator {
         }
 
         public GameObject Spawn(string id) {
-            var d = pools[id];
-            return d.GetPooledGameObject();
+            return pools[id].GetPooledGameObject();
         }
 
         //Safer this way

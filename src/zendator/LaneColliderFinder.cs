@@ -41,30 +41,30 @@ namespace zendator
             }
 
             var polygons = laneToSearch.GetComponentsInChildren<PolygonCollider2D>();
-            foreach (var box in polygons)
+            foreach (var polygon in polygons)
             {
-                cList.Add(box);
+                cList.Add(polygon);
             }
 
             var edges = laneToSearch.GetComponentsInChildren<EdgeCollider2D>();
-            foreach (var box in edges)
+            foreach (var edge in edges)
             {
-                cList.Add(box);
+                cList.Add(edge);
             }
 
             var rigids = laneToSearch.GetComponentsInChildren<Rigidbody2D>();
-            foreach (var box in rigids)
+            foreach (var body in rigids)
             {
                 // Only bodies that began non-kinematic are tracked for toggling. They are frozen
                 // with zero velocity until SetLane enables them.
-                if (!box.isKinematic)
+                if (!body.isKinematic)
                 {
-                    nonKinematicRigids.Add(box);
-                    box.isKinematic = true;
-                    box.velocity = Vector2.zero;
+                    nonKinematicRigids.Add(body);
+                    body.isKinematic = true;
+                    body.velocity = Vector2.zero;
                     continue;
                 }
-                otherRigids.Add(box);
+                otherRigids.Add(body);
             }
 
             var enms = laneToSearch.GetComponentsInChildren<CorgiController>();

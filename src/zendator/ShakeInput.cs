@@ -5,7 +5,7 @@ using UniRx;
 namespace zendator {
     /// <summary>
     /// The weapons of the shake-to-switch cycle ([0] push, [1] drone, then extras), and the shake
-    /// itself, which the device (here the host) reports through Shake.
+    /// itself, which the device reports through Shake.
     /// </summary>
     public class ShakeInput: Singleton<ShakeInput> {
         public List<WeaponType> weaponList = new List<WeaponType>();

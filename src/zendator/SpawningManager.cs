@@ -11,13 +11,12 @@ namespace zendator {
         /// Spawn with an unknown id throws.
         /// </summary>
         public void InitPool(string id, ObjectPooler pool) {
-            var d = Instantiate<ObjectPooler>(pool, transform);
-            pools.Add(id, d);
+            var clone = Instantiate<ObjectPooler>(pool, transform);
+            pools.Add(id, clone);
         }
 
         public GameObject Spawn(string id) {
-            var d = pools[id];
-            return d.GetPooledGameObject();
+            return pools[id].GetPooledGameObject();
         }
 
         //Safer this way

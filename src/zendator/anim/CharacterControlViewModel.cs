@@ -110,11 +110,11 @@ namespace zendator.anim
         {
             get
             {
-                return ((P<State>)(this.ControlProperty)).Value;
+                return this.ControlProperty.Value;
             }
             set
             {
-                ((P<State>)(this.ControlProperty)).Value = value;
+                this.ControlProperty.Value = value;
             }
         }
         
@@ -126,11 +126,11 @@ namespace zendator.anim
         {
             get
             {
-                return ((P<State>)(this.OverlayProperty)).Value;
+                return this.OverlayProperty.Value;
             }
             set
             {
-                ((P<State>)(this.OverlayProperty)).Value = value;
+                this.OverlayProperty.Value = value;
             }
         }
         

@@ -514,39 +514,26 @@ namespace zendator.anim
             this.ControlProperty.NotGrounded.AddComputer(this.NotGroundedProperty);
             // Each command signal is forwarded as a single true pulse into one transition. The
             // command payload is never read.
-            UniRx.IObservable<LevelDoneCommand> levelDone = this.LevelDone;
-            levelDone.Subscribe((_) => this.ControlProperty.LevelComplete.OnNext(true));
-            UniRx.IObservable<CancelOverlayCommand> cancelOverlay = this.CancelOverlay;
-            cancelOverlay.Subscribe((_) => this.OverlayProperty.Cancel.OnNext(true));
-            UniRx.IObservable<OverlayTimeElapsedCommand> overlayTimeElapsed = this.OverlayTimeElapsed;
-            overlayTimeElapsed.Subscribe((_) => this.OverlayProperty.AnimationExecuted.OnNext(true));
+            this.LevelDone.Subscribe((_) => this.ControlProperty.LevelComplete.OnNext(true));
+            this.CancelOverlay.Subscribe((_) => this.OverlayProperty.Cancel.OnNext(true));
+            this.OverlayTimeElapsed.Subscribe((_) => this.OverlayProperty.AnimationExecuted.OnNext(true));
             // OverlayTimeElapsed pulses both overlay triggers: a wait state answers OverlayTime,
             // PlayAnimation answers AnimationExecuted.
-            overlayTimeElapsed.Subscribe((_) => this.OverlayProperty.OverlayTime.OnNext(true));
-            UniRx.IObservable<GrippedRopeCommand> grippedRope = this.GrippedRope;
-            grippedRope.Subscribe((_) => this.ControlProperty.Grip.OnNext(true));
-            UniRx.IObservable<JumpPressedCommand> jumpPressed = this.JumpPressed;
+            this.OverlayTimeElapsed.Subscribe((_) => this.OverlayProperty.OverlayTime.OnNext(true));
+            this.GrippedRope.Subscribe((_) => this.ControlProperty.Grip.OnNext(true));
             // Jump and grip release fire the same GripRelease transition, so a jump while on the
             // rope leaves it exactly as a release does.
-            jumpPressed.Subscribe((_) => this.ControlProperty.GripRelease.OnNext(true));
-            UniRx.IObservable<PreHappyCommand> preHappy = this.PreHappy;
-            preHappy.Subscribe((_) => this.OverlayProperty.OverlayHappy.OnNext(true));
-            UniRx.IObservable<RespawnedCommand> respawned = this.Respawned;
-            respawned.Subscribe((_) => this.ControlProperty.Revived.OnNext(true));
-            UniRx.IObservable<inAirCommand> inAir = this.inAir;
-            inAir.Subscribe((_) => this.ControlProperty.StillinAir.OnNext(true));
-            UniRx.IObservable<GripReleasedCommand> gripReleased = this.GripReleased;
-            gripReleased.Subscribe((_) => this.ControlProperty.GripRelease.OnNext(true));
-            UniRx.IObservable<PlayingAnimationCompleteCommand> playingAnimationComplete = this.PlayingAnimationComplete;
-            playingAnimationComplete.Subscribe((_) => this.ControlProperty.AnimationComplete.OnNext(true));
-            UniRx.IObservable<PreGroundCommand> preground = this.PreGround;
+            this.JumpPressed.Subscribe((_) => this.ControlProperty.GripRelease.OnNext(true));
+            this.PreHappy.Subscribe((_) => this.OverlayProperty.OverlayHappy.OnNext(true));
+            this.Respawned.Subscribe((_) => this.ControlProperty.Revived.OnNext(true));
+            this.inAir.Subscribe((_) => this.ControlProperty.StillinAir.OnNext(true));
+            this.GripReleased.Subscribe((_) => this.ControlProperty.GripRelease.OnNext(true));
+            this.PlayingAnimationComplete.Subscribe((_) => this.ControlProperty.AnimationComplete.OnNext(true));
             // PreGround pushes the Grounded transition directly, bypassing the 0.2 second delay
             // that ComputeGrounded applies.
-            preground.Subscribe((_) => this.ControlProperty.Grounded.OnNext(true));
-            UniRx.IObservable<PreLookCommand> prelook = this.PreLook;
-            prelook.Subscribe((_) => this.OverlayProperty.OverlayLook.OnNext(true));
-            UniRx.IObservable<DiedCommand> died = this.Died;
-            died.Subscribe((_) => this.ControlProperty.JustDied.OnNext(true));
+            this.PreGround.Subscribe((_) => this.ControlProperty.Grounded.OnNext(true));
+            this.PreLook.Subscribe((_) => this.OverlayProperty.OverlayLook.OnNext(true));
+            this.Died.Subscribe((_) => this.ControlProperty.JustDied.OnNext(true));
         }
         
         /// <summary>

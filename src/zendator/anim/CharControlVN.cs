@@ -228,7 +228,7 @@ namespace zendator.anim
 			if (!animDb.ContainsKey(ani))
 				return;
 			var req = new AnimaitonPlayRequest();
-			req.animation = req.animation = animDb[ani];
+			req.animation = animDb[ani];
 			req.loop = loop;
 			req.setAnimation = setAni;
 			req.track = 0;

@@ -34,8 +34,8 @@ namespace zendator.ui
         }
         public void NextLevel()
         {
-            Level t = VaultManager.Instance.adventure.LevelAfterThis(VaultManager.Instance.levelInPlay);
-            t.LoadLevel();
+            Level next = VaultManager.Instance.adventure.LevelAfterThis(VaultManager.Instance.levelInPlay);
+            next.LoadLevel();
         }
         protected virtual IEnumerator LoadAsynchronously()
         {

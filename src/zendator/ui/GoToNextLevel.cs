@@ -7,8 +7,8 @@ namespace zendator.ui
     {
         public override void ButtonPress()
         {
-            Level t = VaultManager.Instance.adventure.LevelAfterThis(VaultManager.Instance.levelInPlay);
-            t.LoadLevel();
+            Level next = VaultManager.Instance.adventure.LevelAfterThis(VaultManager.Instance.levelInPlay);
+            next.LoadLevel();
         }
     }
 }

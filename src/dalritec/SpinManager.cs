@@ -51,7 +51,7 @@ namespace dalritec {
 		void Start () {
 			lastPrize = new BehaviorSubject<ItemBase> (prizeList [0]);
 
-			AllowSpin (WasLastToday ());
+			AllowSpin (IsNewDay ());
 		}
 
 		void Update () {
@@ -129,7 +129,7 @@ namespace dalritec {
 			return (DateTime.Now - DateTime.MinValue).Days - 1;
 		}
 
-		private static bool WasLastToday(){
+		private static bool IsNewDay(){
 			// Compares whole days, so the same day of month in another month is another day.
 			return ! (LastDate() == (DateTime.Now - DateTime.MinValue).Days);
 		}
@@ -159,19 +159,19 @@ namespace dalritec {
 			unlimitedLista.Remove (grandPrize);
 
 
-			int num = 0;
+			int numUnlocked = 0;
 			foreach (ItemBase item in unlimitedLista) {
 				item.Initialize ();
 
 				// Track num unlocked
 				if (item._ulock.purchased) {
-					num++;
+					numUnlocked++;
 				}
 			}
 
 
 			// All unlock; Give grand
-			if (num == unlimitedLista.Count) {
+			if (numUnlocked == unlimitedLista.Count) {
 				grandPrize.Initialize ();
 				grandPrize.PurchaseForZero ();
 
@@ -193,7 +193,7 @@ namespace dalritec {
 			popup.Close ();
 
 			// Locked items left before the grand prize; zero once it is awarded.
-			remainUntilGrandPrize = unlimitedLista.Count - num;
+			remainUntilGrandPrize = unlimitedLista.Count - numUnlocked;
 
 			SpinComplete.Invoke ();
 		}
@@ -201,7 +201,7 @@ namespace dalritec {
 		public static string TimeRemain(){
 
 			// A spin is available, so nothing remains to wait for.
-			if (WasLastToday ()) {
+			if (IsNewDay ()) {
 				return "00:00:00";
 
 			}

@@ -165,14 +165,14 @@ namespace dalritec {
 		}
 
 		// Add Gems
-		public void AddGem(int _coinPP){
-			gems = gems + _coinPP;
+		public void AddGem(int _gemPP){
+			gems = gems + _gemPP;
 			Save ();
 		}
 
 		// Remove Gems
-		public void RemGem(int _coinMM){
-			gems = gems - _coinMM;
+		public void RemGem(int _gemMM){
+			gems = gems - _gemMM;
 			Save ();
 		}
 
